@@ -42,7 +42,7 @@ namespace Siemens.Automation.TcGateway.Ui
         /// <param name="messageId">Message id</param>
         /// <param name="innerExceptionParameter">Parameters additional info</param>
         /// <returns>Result of the confirmation</returns>
-        FeedbackService.ConfirmationResult
+        CommonServices.FeedbackService.ConfirmationResult
             DisplayMessageBox(IFeedbackService feedbackService, string caption, string messageId,
                 MessageCellParameters innerExceptionParameter = null);
 

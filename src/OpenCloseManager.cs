@@ -191,7 +191,7 @@ namespace Siemens.Automation.TcGateway.Ui
             OpenProjectCommandData openCommandData = new OpenProjectCommandData(openStarterFileInfo.Directory.FullName)
                                                          {
                                                              Silent = silent,
-                                                             UpgradeDecision = UpgradeDecision.Ask,
+                                                             UpgradeDecision = Siemens.Automation.CommonServices.UpgradeDecision.Ask,
                                                              Flags = openFlags
                                                          };
 

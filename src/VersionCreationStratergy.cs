@@ -67,7 +67,7 @@ namespace Siemens.Automation.TcGateway.Ui
             if (commandResult.ReturnCode == CommandReturnCodes.Success)
             {
                 var resultMessage = m_TcGatewayFeebackMessagesHelper.DisplayMessageBox(m_FeedBackService, m_FeedbackMsgCaption, "StaleDatasetOnSave", null);
-                if (resultMessage == FeedbackService.ConfirmationResult.No)
+                if (resultMessage == CommonServices.FeedbackService.ConfirmationResult.No)
                 {
                     return true;
                 }
