@@ -25,5 +25,57 @@ namespace TcGateway.Tests
                 Assert.True(host.IsEnabled("TcGateway.Menu.Connect"));
             }
         }
+
+        [Fact]
+        public void ConnectBehindTheLicenceShowsTheServerAndTheConnectedIcon()
+        {
+            using (var fixture = new HostFixture())
+            {
+                var host = fixture.Host;
+                Behind.Connect(fixture, "anna");
+
+                Assert.Contains("RepositoryConnectionSuccess", fixture.MessageIds);
+                Assert.Contains("local [anna] - eng / designer", host.Feedback.Entries.Last(e => e.Message.MessageId == "ServerInfo").Text);
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerConnected" }, host.StatusBar.ShownIcons.ToArray());
+                Assert.False(host.IsEnabled("TcGateway.Menu.Connect"));
+                Assert.True(host.IsEnabled("TcGateway.Menu.Disconnect"));
+                Assert.True(host.IsEnabled("TcGateway.Menu.SearchAndOpenProject"));
+                Assert.True(host.IsEnabled("TcGateway.Menu.SearchAndOpenLibrary"));
+                Assert.Equal("anna", host.Settings.GetValue<string>("TcGatewayLogin/UserName"));
+
+                host.Execute("TcGateway.Menu.Disconnect");
+
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerDisconnected" }, host.StatusBar.ShownIcons.ToArray());
+                Assert.True(host.IsEnabled("TcGateway.Menu.Connect"));
+                Assert.False(host.IsEnabled("TcGateway.Menu.Disconnect"));
+                Assert.False(host.IsEnabled("TcGateway.Menu.SearchAndOpenProject"));
+            }
+        }
+
+        [Fact]
+        public void AnEmptyUserIsRefusedAndStaysDisconnected()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "  ");
+
+                Assert.Contains("AdapterError", fixture.MessageIds);
+                Assert.DoesNotContain("RepositoryConnectionSuccess", fixture.MessageIds);
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerDisconnected" }, fixture.Host.StatusBar.ShownIcons.ToArray());
+                Assert.True(fixture.Host.IsEnabled("TcGateway.Menu.Connect"));
+                Assert.Null(fixture.Host.Settings.GetValue<string>("TcGatewayLogin/UserName"));
+            }
+        }
+
+        [Fact]
+        public void AServerWithoutUtf8ShowsTheWarningIcon()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna", "legacy");
+
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerWarning" }, fixture.Host.StatusBar.ShownIcons.ToArray());
+            }
+        }
     }
 }
