@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using Siemens.Automation.CommonServices;
 using Siemens.Automation.CommonServices.FeedbackService;
+using Siemens.Automation.Basics;
 using Siemens.Automation.FrameApplication;
+using Siemens.Automation.ProjectManager;
+using Siemens.Automation.TcGateway.Basic;
 
 namespace TcGateway.Tests
 {
@@ -28,6 +31,27 @@ namespace TcGateway.Tests
         public Queue<ConfirmationResult> Answers { get; } = new Queue<ConfirmationResult>();
 
         public IEnumerable<string> MessageIds { get { return Host.Feedback.Entries.Select(e => e.Message.MessageId); } }
+
+        /// <summary>Creates and opens a new project or global library in the data folder, through the host's command.</summary>
+        public CoreObject New(string name, bool isLibrary = false, string folder = null)
+        {
+            var command = Host.CommandProcessor.CreateCommand(isLibrary ? "Library.NewGlobalLibrary" : "Application.NewProject", null);
+            command.Arguments = new NameObjectCollection { { "Path", Path.Combine(folder ?? Path.Combine(DataFolder, "Work"), name) } };
+            Host.CommandProcessor.Execute(command);
+            return ((HostProject)command.CommandResult.ReturnValue).Root;
+        }
+
+        /// <summary>Makes an object look like a copy of an item revision: a folder of the revision with its VersionInfo.xml.</summary>
+        public CoreObject NewVersioned(string name, string itemId, string revisionId, bool isLibrary = false)
+        {
+            string revisionFolder = Path.Combine(DataFolder, "Cache", "TC", itemId, revisionId);
+            CoreObject coreObject = New(name, isLibrary, revisionFolder);
+            coreObject.SetExpandoAttribute("ItemId", itemId);
+            coreObject.SetExpandoAttribute("RevisionId", revisionId);
+            coreObject.Project.Save();
+            new VersionInfoManager().Create(revisionFolder, "1", "False");
+            return coreObject;
+        }
 
         public void Dispose()
         {

@@ -81,12 +81,16 @@ namespace Siemens.Automation.ProjectManager
             {
                 return Failed("OpenFailed", starterFile);
             }
-            if (project.FormatVersion < HostProject.CurrentFormatVersion && askUpgrade)
+            if (project.FormatVersion < HostProject.CurrentFormatVersion)
             {
-                return new CommandResult(isLibrary ? CommandReturnCodes.Error : CommandReturnCodes.AlreadyOpen)
+                if (askUpgrade)
                 {
-                    Exception = new UserException("Siemens.Automation.Host", "UpgradeNeeded", project.Root.Name)
-                };
+                    return new CommandResult(isLibrary ? CommandReturnCodes.Error : CommandReturnCodes.AlreadyOpen)
+                    {
+                        Exception = new UserException("Siemens.Automation.Host", "UpgradeNeeded", project.Root.Name)
+                    };
+                }
+                project = new HostProject(context, Upgrade(starterFile), isLibrary, readOnly);
             }
             context.Register("Siemens.Automation.CommonServices.CoreContextHandler", project);
             context.Register("Siemens.Automation.CommonServices.CorePersistence", project);
@@ -95,6 +99,21 @@ namespace Siemens.Automation.ProjectManager
             ContextCreated?.Invoke(context);
             Changed?.Invoke(this, EventArgs.Empty);
             return new CommandResult(CommandReturnCodes.Success) { ReturnValue = project };
+        }
+
+        /// <summary>Upgrading writes an upgraded copy into a folder beside the old one; the copy is opened.</summary>
+        private static string Upgrade(string starterFile)
+        {
+            string folder = Path.GetDirectoryName(starterFile);
+            string upgraded = folder + "_Upgraded";
+            if (Directory.Exists(upgraded)) Directory.Delete(upgraded, true);
+            Directory.CreateDirectory(upgraded);
+            foreach (string file in Directory.GetFiles(folder)) File.Copy(file, Path.Combine(upgraded, Path.GetFileName(file)));
+            string upgradedStarterFile = Path.Combine(upgraded, Path.GetFileName(starterFile));
+            System.Xml.Linq.XElement content = System.Xml.Linq.XElement.Load(upgradedStarterFile);
+            content.SetAttributeValue("FormatVersion", HostProject.CurrentFormatVersion);
+            content.Save(upgradedStarterFile);
+            return upgradedStarterFile;
         }
 
         public bool Close(HostProject project)

@@ -112,7 +112,7 @@ namespace Siemens.Automation.ProjectManager
             PreSaveAs?.Invoke(this, EventArgs.Empty);
             string newDirectory = Path.GetDirectoryName(Path.GetFullPath(newStarterFilePath));
             Directory.CreateDirectory(newDirectory);
-            foreach (string file in Directory.GetFiles(DirectoryPath))
+            foreach (string file in Directory.Exists(DirectoryPath) ? Directory.GetFiles(DirectoryPath) : new string[0])
             {
                 if (!string.Equals(file, StarterFilePath, StringComparison.OrdinalIgnoreCase))
                 {

@@ -1,0 +1,2 @@
+// The WinForms and GDI+ of Mono work from one thread at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
