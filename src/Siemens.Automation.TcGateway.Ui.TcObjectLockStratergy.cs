@@ -12,7 +12,7 @@ namespace Siemens.Automation.TcGateway.Ui
     /// Base for lock strategies: wraps check-out, check-in and cancel as business-logic commands
     /// and refreshes the local copy from the server. Perform does nothing here and returns true.
     /// </summary>
-    internal class TcObjectLockStratergy
+    internal abstract class TcObjectLockStratergy
     {
         ISettingsService m_SettingsService;
         IFeedbackService m_FeedBackService;
