@@ -68,6 +68,22 @@ namespace TcGateway.Tests
         }
 
         [Fact]
+        public void ClosingAProjectRefreshesTheIcon()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                var project = fixture.New("Plant");
+                fixture.Host.Execute("TcGateway.BL.Disconnect");
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerConnected" }, fixture.Host.StatusBar.ShownIcons.ToArray());
+
+                fixture.Host.Execute("Application.CloseProject", project);
+
+                Assert.Equal(new[] { "Siemens.Automation.TcGateway.StatusServerDisconnected" }, fixture.Host.StatusBar.ShownIcons.ToArray());
+            }
+        }
+
+        [Fact]
         public void AServerWithoutUtf8ShowsTheWarningIcon()
         {
             using (var fixture = new HostFixture())

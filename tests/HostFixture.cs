@@ -20,7 +20,7 @@ namespace TcGateway.Tests
             Environment.SetEnvironmentVariable(HostApplication.DataFolderVariable, DataFolder);
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             Host = new HostApplication(Path.Combine(folder, "TcGatewayClient.uigf"), Path.Combine(folder, "TcGatewayBusinessLogic.uigf"));
-            Host.Feedback.MessageBoxPresenter = entry => Answers.Count > 0 ? Answers.Dequeue() : ConfirmationResult.Ok;
+            Host.Feedback.MessageBoxPresenter = entry => NextAnswer();
         }
 
         public string DataFolder { get; private set; }
@@ -29,6 +29,11 @@ namespace TcGateway.Tests
 
         /// <summary>Answers given to the next message boxes, in order; Ok when none is left.</summary>
         public Queue<ConfirmationResult> Answers { get; } = new Queue<ConfirmationResult>();
+
+        public ConfirmationResult NextAnswer()
+        {
+            return Answers.Count > 0 ? Answers.Dequeue() : ConfirmationResult.Ok;
+        }
 
         public IEnumerable<string> MessageIds { get { return Host.Feedback.Entries.Select(e => e.Message.MessageId); } }
 
