@@ -40,8 +40,7 @@ namespace Siemens.Automation.TcGateway.Ui
 		}
 
 		/// <summary>
-		/// isNotHandled is set true when the command reports Success, so callers must read it with
-		/// that meaning, not by its name.
+		/// isNotHandled is set true when the save-as command did not report Success.
 		/// </summary>
 		public ICoreObject SaveAs(ICoreObject projectOrLibraryObject, string newRevisionFolderPath, ICommandProcessor cmdProcessor, out bool isNotHandled)
 		{
@@ -74,8 +73,7 @@ namespace Siemens.Automation.TcGateway.Ui
 			{
 				projectObject
 			}, parameters, false);
-			isNotHandled = (commandResult.ReturnCode == CommandReturnCodes.Success);
-			// A canceled save returns null even though isNotHandled was already set false.
+			isNotHandled = (commandResult.ReturnCode != CommandReturnCodes.Success);
 			if (commandResult.ReturnCode == CommandReturnCodes.Canceled)
 			{
 				return null;
@@ -118,7 +116,7 @@ namespace Siemens.Automation.TcGateway.Ui
 			// If no opened user library matched, globalLibrary is still null when passed to the
 			// command.
 			CommandResult commandResult = ((ICommandData)new SaveAsGlobalLibraryCommandData(globalLibrary, newRevisionFolderPath)).Execute(cmdProcessor);
-			isNotHandled = (commandResult.ReturnCode == CommandReturnCodes.Success);
+			isNotHandled = (commandResult.ReturnCode != CommandReturnCodes.Success);
 			if (commandResult.ReturnCode == CommandReturnCodes.Canceled)
 			{
 				return null;

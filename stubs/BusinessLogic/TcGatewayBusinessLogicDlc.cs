@@ -95,13 +95,16 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
         /// <summary>Runs the command; a failure returns Error with the exception the plug-in shows.</summary>
         public CommandResult Execute(ICommand command)
         {
-            bool needsConnection = command.CommandID != "TcGateway.BL.BlConnectPreCheck" && command.CommandID != "TcGateway.BL.GetConnectionString"
-                && command.CommandID != "TcGateway.BL.Connect" && command.CommandID != "TcGateway.BL.Disconnect";
             try
             {
-                if (needsConnection && !IsConnected)
+                if (!s_OfflineCommands.Contains(command.CommandID))
                 {
-                    throw new AdapterException("Not connected to the repository.");
+                    if (!IsConnected)
+                    {
+                        throw new AdapterException("Not connected to the repository.");
+                    }
+                    // Another session may have changed the store since the last command.
+                    Store.Reload();
                 }
                 object value = m_Commands[command.CommandID](command);
                 var result = value as CommandResult;
@@ -110,6 +113,11 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
             catch (RecoverableException exception)
             {
                 return new CommandResult(CommandReturnCodes.Error) { Exception = exception };
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is InvalidDataException
+                || exception is System.Xml.XmlException)
+            {
+                return new CommandResult(CommandReturnCodes.Error) { Exception = new AdapterException(exception.Message) };
             }
         }
 
