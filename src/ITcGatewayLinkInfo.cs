@@ -25,4 +25,6 @@ namespace Siemens.Automation.TcGateway.Ui
         /// </summary>
         string ItemName { get; set; }
     }
+
+    internal interface ITcGatewayLinkInfoBrowsable : Siemens.Automation.Basics.Browsing.IBrowsable { }
 }

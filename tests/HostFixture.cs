@@ -58,6 +58,53 @@ namespace TcGateway.Tests
             return coreObject;
         }
 
+        /// <summary>
+        /// Runs a command as the context menu does, with the hook answering each message box from
+        /// <see cref="Answers"/> and handing each dialog to <paramref name="dialog"/> (OK when none is given).
+        /// </summary>
+        public CommandResult Run(string commandId, object commandObject, Action<DialogFrame> dialog = null)
+        {
+            HostDialogs.Hook = form =>
+            {
+                var messageBox = form as MessageBoxForm;
+                if (messageBox != null)
+                {
+                    messageBox.Answer(NextAnswer());
+                }
+                else if (dialog != null)
+                {
+                    dialog((DialogFrame)form);
+                }
+                else
+                {
+                    ((DialogFrame)form).Press("OK");
+                }
+            };
+            try
+            {
+                return Host.Execute(commandId, commandObject);
+            }
+            finally
+            {
+                HostDialogs.Hook = null;
+            }
+        }
+
+        /// <summary>The open project or library of this kind.</summary>
+        public CoreObject Open(bool isLibrary = false)
+        {
+            return Host.Projects.OpenObjects.Last(p => p.IsLibrary == isLibrary).Root;
+        }
+
+        /// <summary>Creates an item from a new project or library with the create-item dialog's proposals; returns the checked-out copy.</summary>
+        public CoreObject NewItem(string name, bool isLibrary = false)
+        {
+            CoreObject source = New(name, isLibrary);
+            source.Text = "first";
+            Run("Versioning.ContextMenu.CreateItem", source);
+            return Open(isLibrary);
+        }
+
         public void Dispose()
         {
             Host.Execute("Application.Exit");

@@ -68,6 +68,7 @@ namespace Siemens.Automation.Basics
     {
         private readonly Dictionary<string, Func<IWorkingContext, object>> m_Factories = new Dictionary<string, Func<IWorkingContext, object>>();
         private readonly Dictionary<string, object> m_Instances = new Dictionary<string, object>();
+        private readonly Dictionary<string, Func<IWorkingContext, object>> m_PerLoad = new Dictionary<string, Func<IWorkingContext, object>>();
 
         public WorkingContext(IWorkingContext parent, string scope)
         {
@@ -83,12 +84,17 @@ namespace Siemens.Automation.Basics
         public void Register(string dlcId, Func<IWorkingContext, object> factory) { m_Factories[dlcId] = factory; }
         public void Register(string dlcId, object instance) { m_Instances[dlcId] = instance; }
 
+        /// <summary>A DLC of which every Load creates a new instance (each grid its own generic browser).</summary>
+        public void RegisterPerLoad(string dlcId, Func<IWorkingContext, object> factory) { m_PerLoad[dlcId] = factory; }
+
         public IEnumerable<object> LoadedInstances { get { return new List<object>(m_Instances.Values); } }
 
         public object Load(string dlcId)
         {
             if (dlcId == null) return null;
             object instance;
+            Func<IWorkingContext, object> perLoad;
+            if (m_PerLoad.TryGetValue(dlcId, out perLoad)) return perLoad(this);
             if (m_Instances.TryGetValue(dlcId, out instance)) return instance;
             Func<IWorkingContext, object> factory;
             if (m_Factories.TryGetValue(dlcId, out factory))
@@ -134,6 +140,7 @@ namespace Siemens.Automation.Basics
         public object this[string name] { get { return BaseGet(name); } set { BaseSet(name, value); } }
         public object this[int index] { get { return BaseGet(index); } set { BaseSet(index, value); } }
         public string[] AllKeys { get { return BaseGetAllKeys(); } }
+        public bool HasKeys { get { return BaseHasKeys(); } }
 
         IEnumerator<KeyValuePair<string, object>> IEnumerable<KeyValuePair<string, object>>.GetEnumerator()
         {

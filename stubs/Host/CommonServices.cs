@@ -222,15 +222,6 @@ namespace Siemens.Automation.CommonServices
         public string ViewDlcId { get; private set; }
     }
 
-    public class ImageResource
-    {
-        private readonly System.Drawing.Icon m_Icon;
-
-        public ImageResource(System.Drawing.Icon icon) { m_Icon = icon; }
-
-        public System.Drawing.Icon Icon(System.Drawing.Size size) { return new System.Drawing.Icon(m_Icon, size); }
-    }
-
     public interface IIconService
     {
         ImageResource Merge(ImageResource baseImage, ImageResource overlayImage);
@@ -447,5 +438,17 @@ namespace Siemens.Automation.CommonServices.FeedbackService
     public enum ConfirmationResult
     {
         NotApplicable = 0, Ok = 1, Yes = 2, No = 4, Custom = 8, Custom1 = 16, Custom2 = 32, None = 64, Cancel = 256
+    }
+}
+
+namespace Siemens.Automation.Basics
+{
+    public class ImageResource
+    {
+        private readonly System.Drawing.Icon m_Icon;
+
+        public ImageResource(System.Drawing.Icon icon) { m_Icon = icon; }
+
+        public System.Drawing.Icon Icon(System.Drawing.Size size) { return new System.Drawing.Icon(m_Icon, size); }
     }
 }

@@ -4,13 +4,13 @@ using System.Windows.Forms;
 
 namespace Siemens.Automation.UI.Controls
 {
-    public enum LabelLine { None, One, Two, TwoLines = Two, MultiLine }
+    public enum LabelLine { None, One, Two, TwoLines = Two, Three, MultiLine, HorizontalLine }
 
-    public enum LabelStyle { Normal, Bold }
+    public enum LabelStyle { Normal, DefaultStyle = Normal, Bold, Header }
 
-    public enum SchemaType { None, NoSchema = None, Dynamic, Trace }
+    public enum SchemaType { None, NoSchema = None, Dynamic, Trace, Schema1 }
 
-    public class UserControl : System.Windows.Forms.UserControl { }
+    public partial class UserControl : System.Windows.Forms.UserControl { }
 
     public class Label : System.Windows.Forms.Label
     {
@@ -25,19 +25,19 @@ namespace Siemens.Automation.UI.Controls
             set
             {
                 m_Style = value;
-                Font = new System.Drawing.Font(Font, value == LabelStyle.Bold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
+                Font = new System.Drawing.Font(Font, value == LabelStyle.Bold || value == LabelStyle.Header ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
             }
         }
     }
 
-    public class TextBox : System.Windows.Forms.TextBox
+    public partial class TextBox : System.Windows.Forms.TextBox
     {
         public bool ShouldValidateValue { get; set; }
     }
 
     public class CheckBox : System.Windows.Forms.CheckBox { }
 
-    public class Button : System.Windows.Forms.Button { }
+    public partial class Button : System.Windows.Forms.Button { }
 }
 
 namespace Siemens.Automation.UI.Controls.Utils

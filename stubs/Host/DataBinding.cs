@@ -18,6 +18,8 @@ namespace Siemens.Automation.Basics.DataBinding
 
     public class PropertyAdapterUpdateEventArgs : EventArgs
     {
+        public PropertyAdapterUpdateEventArgs() { }
+
         public PropertyAdapterUpdateEventArgs(bool isUndo, bool isInternal)
         {
             IsUndo = isUndo;

@@ -86,7 +86,7 @@ namespace Siemens.Automation.FrameApplication
     }
 
     /// <summary>A view's control inside a form with OK and Cancel.</summary>
-    public class DialogFrame : Form, IDialogFrame, IViewFrame, IServiceProvider
+    public class DialogFrame : UI.Controls.Form, IDialogFrame, IViewFrame, IServiceProvider
     {
         private readonly List<DialogFrameButton> m_Buttons = new List<DialogFrameButton>();
         private readonly Panel m_Content = new Panel { Dock = DockStyle.Fill };
@@ -142,9 +142,17 @@ namespace Siemens.Automation.FrameApplication
             }
         }
 
+        /// <summary>Shows the dialog until a button closes it; then the frame and its view are disposed.</summary>
         public new DialogResult Show()
         {
-            return ShowDialog(Form.ActiveForm);
+            try
+            {
+                return ShowDialog(Form.ActiveForm);
+            }
+            finally
+            {
+                Dispose();
+            }
         }
 
         protected override void OnShown(EventArgs e)
@@ -163,33 +171,6 @@ namespace Siemens.Automation.FrameApplication
     {
         void SetPayload(object payloadData);
         Control CreateView(IViewFrame frame);
-    }
-
-    /// <summary>Base of the plug-in's view DLCs: the view manager creates one per shown view.</summary>
-    public abstract class AbstractViewDlc<T> : AbstractDlc, IView, IViewDlc, IServiceProvider where T : Control
-    {
-        public IViewFrame ViewFrame { get; private set; }
-
-        public T ViewControl { get; private set; }
-
-        public virtual void SetPayload(object payloadData) { }
-
-        protected abstract T CreateViewControl();
-
-        protected virtual object GetService(Type serviceType)
-        {
-            return serviceType.IsInstanceOfType(this) ? this : null;
-        }
-
-        object IServiceProvider.GetService(Type serviceType) { return GetService(serviceType); }
-
-        /// <summary>Called by the view manager: the frame first, then the control.</summary>
-        public Control CreateView(IViewFrame frame)
-        {
-            ViewFrame = frame;
-            ViewControl = CreateViewControl();
-            return ViewControl;
-        }
     }
 
     /// <summary>Shows registered views as dialogs. Views are registered by ID with a factory of their DLC.</summary>
@@ -226,6 +207,41 @@ namespace Siemens.Automation.FrameApplication
     {
         Control Control { get; }
         void SetData(object data);
+    }
+}
+
+namespace Siemens.Automation.FrameApplication.ViewManager
+{
+    using System.Windows.Forms;
+    using Siemens.Automation.Basics;
+
+    /// <summary>Base of the plug-in's view DLCs: the view manager creates one per shown view.</summary>
+    public abstract class AbstractViewDlc<T> : AbstractDlc, IView, IViewDlc, IServiceProvider where T : Control
+    {
+        public IViewFrame ViewFrame { get; private set; }
+
+        public T ViewControl { get; private set; }
+
+        protected Control Control { get { return ViewControl; } }
+
+        public virtual void SetPayload(object payloadData) { }
+
+        protected abstract T CreateViewControl();
+
+        protected virtual object GetService(Type serviceType)
+        {
+            return serviceType.IsInstanceOfType(this) ? this : null;
+        }
+
+        object IServiceProvider.GetService(Type serviceType) { return GetService(serviceType); }
+
+        /// <summary>Called by the view manager: the frame first, then the control.</summary>
+        public Control CreateView(IViewFrame frame)
+        {
+            ViewFrame = frame;
+            ViewControl = CreateViewControl();
+            return ViewControl;
+        }
     }
 }
 

@@ -53,6 +53,7 @@ namespace Siemens.Automation.FrameApplication
         private readonly List<string> m_ObjectDlcs = new List<string>();
         private readonly List<Tuple<string, bool>> m_StartDlcs = new List<Tuple<string, bool>>();
         private readonly Dictionary<string, bool> m_Enabled = new Dictionary<string, bool>();
+        private readonly Dictionary<string, List<GridViewColumn>> m_GridViews = new Dictionary<string, List<GridViewColumn>>();
 
         public HostApplication(params string[] registrationFiles)
         {
@@ -77,6 +78,8 @@ namespace Siemens.Automation.FrameApplication
             Context.Register("Siemens.Automation.CommonServices.IconService", new IconServiceDlc());
             Context.Register("Siemens.Automation.FrameApplication.StatusBar", StatusBar);
             Context.Register("Siemens.Automation.Basics.LicenseManager", new LicenseManager(Feedback));
+            Context.Register("Siemens.Automation.CommonServices.ProgressService", new CommonServices.ProgressService.ProgressServiceDlc(Feedback));
+            Context.RegisterPerLoad("Siemens.Automation.CommonServices.GenericBrowser", c => new GenericBrowserDlc(m_GridViews));
             CommandProcessor.AddTarget(Projects);
             Projects.ContextCreated = StartObjectContext;
 
@@ -182,6 +185,15 @@ namespace Siemens.Automation.FrameApplication
             {
                 Type type = assembly.GetType((string)view.Attribute("Type"), true);
                 Views.RegisterView((string)view.Attribute("Id"), () => Activator.CreateInstance(type, true));
+            }
+            foreach (XElement view in root.Elements("GridView"))
+            {
+                m_GridViews[(string)view.Attribute("Id")] = view.Elements("Column").Select(column => new GridViewColumn
+                {
+                    Name = (string)column.Attribute("Name"),
+                    Text = text((string)column.Attribute("Text")),
+                    Width = (int?)column.Attribute("Width") ?? 0
+                }).ToList();
             }
             foreach (XElement icon in root.Elements("TrayIcon"))
             {

@@ -167,7 +167,7 @@ namespace Siemens.Automation.ProjectManager
     }
 
     /// <summary>The root object of a project or library.</summary>
-    public class CoreObject : ICoreObject, IWorkingContextProvider
+    public partial class CoreObject : ICoreObject, IWorkingContextProvider
     {
         private readonly HostProject m_Project;
         private readonly Dictionary<string, object> m_Attributes = new Dictionary<string, object>();
