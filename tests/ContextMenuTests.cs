@@ -54,6 +54,7 @@ namespace TcGateway.Tests
                 string folder = versioned.Project.DirectoryPath;
                 fixture.Host.Execute("Application.CloseProject", versioned);
                 var reopened = (HostProject)fixture.Host.Projects.Open(folder, false, true, false).ReturnValue;
+                Enabled(fixture, reopened.Root);
 
                 Assert.Equal(new[] { "CreateItem", "CheckOut", "Revise", "Export" }, Enabled(fixture, reopened.Root));
             }

@@ -29,6 +29,7 @@ namespace TcGateway.Tests
                 string cache = fixture.Host.Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY");
                 Assert.Equal(Path.Combine(cache, "TC", itemId, "A", "Plant", "Plant" + extension), copy.Persistence.ProjectPath);
                 Assert.Equal("1", new VersionInfoManager().ReadFromElement(Path.Combine(cache, "TC", itemId, "A", "VersionInfo.xml"), "DatasetVersionId"));
+                Assert.False(fixture.Host.IsEnabled("Versioning.ContextMenu.Save", copy));
                 Assert.True(fixture.Host.IsEnabled("Versioning.ContextMenu.CheckIn", copy));
 
                 string dataset = Directory.GetFiles(Path.Combine(fixture.DataFolder, "Repository", "local", "datasets"), "*.zip", SearchOption.AllDirectories).Single();

@@ -52,7 +52,6 @@ namespace Siemens.Automation.FrameApplication
         private readonly Dictionary<string, Type> m_DlcTypes = new Dictionary<string, Type>();
         private readonly List<string> m_ObjectDlcs = new List<string>();
         private readonly List<Tuple<string, bool>> m_StartDlcs = new List<Tuple<string, bool>>();
-        private readonly Dictionary<string, bool> m_Enabled = new Dictionary<string, bool>();
         private readonly Dictionary<string, List<GridViewColumn>> m_GridViews = new Dictionary<string, List<GridViewColumn>>();
 
         public HostApplication(params string[] registrationFiles)
@@ -121,16 +120,11 @@ namespace Siemens.Automation.FrameApplication
             return command.CommandResult;
         }
 
-        /// <summary>
-        /// Asks the command's target whether the command is enabled for these objects, as a menu item
-        /// does before it shows: the target starts from the item's last state and may leave it.
-        /// </summary>
+        /// <summary>Asks the command's target whether the command is enabled for these objects; disabled unless it says so.</summary>
         public bool IsEnabled(string commandId, params object[] commandObjects)
         {
-            bool enabled;
-            var update = new CommandUIUpdate { Enabled = !m_Enabled.TryGetValue(commandId, out enabled) || enabled };
-            m_Enabled[commandId] = CommandProcessor.UpdateCommandUI(CommandProcessor.CreateCommand(commandId, commandObjects), update) && update.Enabled;
-            return m_Enabled[commandId];
+            var update = new CommandUIUpdate();
+            return CommandProcessor.UpdateCommandUI(CommandProcessor.CreateCommand(commandId, commandObjects), update) && update.Enabled;
         }
 
         /// <summary>Creates a new instance of a registered DLC (a view shown inside a message box).</summary>

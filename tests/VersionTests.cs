@@ -1,0 +1,131 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.CommonServices.FeedbackService;
+using Siemens.Automation.ProjectManager;
+using Siemens.Automation.TcGateway.Basic;
+using Xunit;
+
+namespace TcGateway.Tests
+{
+    public class VersionTests
+    {
+        private static string VersionInfo(CoreObject copy)
+        {
+            return new CoreObjectUtil().GetVersionInfoXmlPath(copy);
+        }
+
+        [Theory]
+        [InlineData(false, "Project")]
+        [InlineData(true, "Library")]
+        public void SaveStoresANewDatasetVersion(bool isLibrary, string kind)
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant", isLibrary);
+                copy.Text = "second";
+                Assert.True(fixture.Host.IsEnabled("Versioning.ContextMenu.Save", copy));
+
+                fixture.Run("Versioning.ContextMenu.Save", copy);
+
+                Assert.Contains(kind + "SaveVersionSuccess", fixture.MessageIds);
+                Assert.Equal("2", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
+                Assert.Equal("False", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "IsModified"));
+                Assert.False(copy.Persistence.IsModified);
+            }
+        }
+
+        [Fact]
+        public void ANewerDatasetIsAskedAboutFirstAndNoStops()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant");
+                copy.Text = "second";
+                new VersionInfoManager().WriteToElement(VersionInfo(copy), "DatasetVersionId", "0");
+                fixture.Answers.Enqueue(ConfirmationResult.No);
+
+                fixture.Run("Versioning.ContextMenu.Save", copy);
+
+                Assert.Contains("StaleDatasetOnSave", fixture.MessageIds);
+                Assert.DoesNotContain("ProjectSaveVersionSuccess", fixture.MessageIds);
+                Assert.Equal("0", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
+            }
+        }
+
+        [Fact]
+        public void AMissingVersionFileWarnsAndDisablesSave()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant");
+                copy.Text = "second";
+                File.Delete(VersionInfo(copy));
+
+                Assert.False(fixture.Host.IsEnabled("Versioning.ContextMenu.Save", copy));
+                Assert.Contains("FileMissingWarning", fixture.MessageIds);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
+        [Theory]
+        [InlineData(false, ".hprj")]
+        [InlineData(true, ".hlib")]
+        public void ReviseCreatesTheNextRevisionCheckedOut(bool isLibrary, string extension)
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant", isLibrary);
+                string itemId = (string)copy.GetExpandoAttribute("ItemId");
+                string readOnlyName = null;
+                string proposed = null;
+
+                fixture.Run("Versioning.ContextMenu.Revise", copy, dialog =>
+                {
+                    readOnlyName = ((TextBox)dialog.Controls.Find("textBoxName", true)[0]).ReadOnly + "/" + ((TextBox)dialog.Controls.Find("txtboxItemID", true)[0]).ReadOnly;
+                    Descendants(dialog.ViewControl).OfType<Button>().First().PerformClick();
+                    proposed = dialog.Controls.Find("textBoxRevID", true)[0].Text;
+                    dialog.Press("OK");
+                });
+
+                Assert.Equal("True/True", readOnlyName);
+                Assert.Equal("B", proposed);
+                Assert.Contains("ItemRevisionTCInfo", fixture.MessageIds);
+                CoreObject revised = fixture.Open(isLibrary);
+                Assert.Equal("B", revised.GetExpandoAttribute("RevisionId"));
+                Assert.False(revised.IsReadOnly);
+                string cache = fixture.Host.Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY");
+                Assert.Equal(Path.Combine(cache, "TC", itemId, "B", "Plant", "Plant" + extension), revised.Persistence.ProjectPath);
+            }
+        }
+
+        [Fact]
+        public void AnExistingRevisionIdIsRefusedAndTheOriginalIsOpenAgain()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant");
+                string original = copy.Persistence.ProjectPath;
+                int messages = fixture.MessageIds.Count();
+
+                fixture.Run("Versioning.ContextMenu.Revise", copy, dialog =>
+                {
+                    dialog.Controls.Find("textBoxRevID", true)[0].Text = "A";
+                    dialog.Press("OK");
+                });
+
+                Assert.DoesNotContain("ItemRevisionTCInfo", fixture.MessageIds.Skip(messages));
+                Assert.Equal(original, fixture.Open().Persistence.ProjectPath);
+            }
+        }
+    }
+}
