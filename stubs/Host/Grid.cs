@@ -30,6 +30,15 @@ namespace Siemens.Automation.UI.Controls.Grid
 
         public IGrid Body { get { return m_Body; } }
         public GridLayout GridLayout { get { return m_Body.GridLayout; } }
+
+        /// <summary>The rows shown, in their order.</summary>
+        public IList<object> Rows { get { return m_Body.Rows; } }
+
+        /// <summary>Selects a row as a click on it does.</summary>
+        public void SelectRow(object row) { m_Body.SelectRow(row); }
+
+        /// <summary>Expands or collapses a row as a click on its mark does.</summary>
+        public void ToggleRow(object row) { m_Body.Toggle(row); }
         public RowHeader RowHeader { get; } = new RowHeader();
         public IList<RowHeader> RowHeaders { get; private set; }
         public ColumnHeader ColumnHeader { get; private set; }
@@ -582,7 +591,15 @@ namespace Siemens.Automation.UI.Controls.Grid
             }
         }
 
-        private void Toggle(object row)
+        internal IList<object> Rows { get { return m_Rows.AsReadOnly(); } }
+
+        internal void SelectRow(object row)
+        {
+            SelectionManager.SetSelection(row);
+            Invalidate();
+        }
+
+        internal void Toggle(object row)
         {
             EndEdit(true);
             if (m_Data.IsRowExpanded(row)) m_Data.CollapseRow(row);

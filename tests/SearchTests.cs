@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.FrameApplication;
+using Siemens.Automation.ProjectManager;
+using Siemens.Automation.UI.Controls.Grid;
+using Xunit;
+
+namespace TcGateway.Tests
+{
+    public class SearchTests
+    {
+        private static Control Find(Control dialog, string name)
+        {
+            return dialog.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Types into the search dialog, presses Search and returns the result grid.</summary>
+        private static Grid Search(DialogFrame dialog, string box, string text)
+        {
+            Find(dialog, box).Text = text;
+            ((Button)Find(dialog, "m_SearchButton")).PerformClick();
+            return (Grid)Find(dialog, "m_SearchGridPanel").Controls.OfType<Grid>().First();
+        }
+
+        /// <summary>Searches, expands the first item and opens its first revision, with "Check out" as given.</summary>
+        private static void SearchAndOpen(HostFixture fixture, string command, string name, bool checkOut)
+        {
+            fixture.Run(command, null, dialog =>
+            {
+                Grid grid = Search(dialog, "m_TiaNameTextBox", name);
+                grid.ToggleRow(grid.Rows[0]);
+                grid.SelectRow(grid.Rows[1]);
+                ((CheckBox)Find(dialog, "m_CheckOutCheckBox")).Checked = checkOut;
+                ((Button)Find(dialog, "m_OpenButton")).PerformClick();
+                if (dialog.Visible) dialog.Press("Cancel");
+            });
+        }
+
+        private static string CheckedInItem(HostFixture fixture, string name, bool isLibrary = false)
+        {
+            CoreObject copy = fixture.NewItem(name, isLibrary);
+            fixture.Run("Versioning.ContextMenu.CheckIn", copy);
+            copy = fixture.Open(isLibrary);
+            fixture.Host.Execute(isLibrary ? "Library.CloseGlobalLibrary" : "Application.CloseProject", copy);
+            return (string)copy.GetExpandoAttribute("ItemId");
+        }
+
+        [Fact]
+        public void SearchFindsByNameAndShowsNoResultsForAMiss()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CheckedInItem(fixture, "Plant");
+                bool searchEnabledWhenBlank = true;
+                int found = 0, revisions = 0, missed = 0;
+                bool openEnabled = false;
+
+                fixture.Run("TcGateway.Menu.SearchAndOpenProject", null, dialog =>
+                {
+                    searchEnabledWhenBlank = Find(dialog, "m_SearchButton").Enabled;
+                    Grid grid = Search(dialog, "m_TiaNameTextBox", "Pl*");
+                    found = grid.Rows.Count;
+                    grid.ToggleRow(grid.Rows[0]);
+                    revisions = grid.Rows.Count - found;
+                    grid.SelectRow(grid.Rows[1]);
+                    openEnabled = Find(dialog, "m_OpenButton").Enabled;
+                    grid = Search(dialog, "m_TiaNameTextBox", "Nothing");
+                    missed = grid.Rows.Count;
+                    dialog.Press("Cancel");
+                });
+
+                Assert.False(searchEnabledWhenBlank);
+                Assert.Equal(1, found);
+                Assert.Equal(1, revisions);
+                Assert.True(openEnabled);
+                Assert.Equal(1, missed);
+            }
+        }
+
+        [Theory]
+        [InlineData(false, "TcGateway.Menu.SearchAndOpenProject")]
+        [InlineData(true, "TcGateway.Menu.SearchAndOpenLibrary")]
+        public void OpenFetchesTheRevisionReadOnlyOrCheckedOut(bool isLibrary, string command)
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                string itemId = CheckedInItem(fixture, "Plant", isLibrary);
+
+                SearchAndOpen(fixture, command, "Plant", false);
+
+                CoreObject opened = fixture.Open(isLibrary);
+                Assert.Equal(itemId, opened.GetExpandoAttribute("ItemId"));
+                Assert.True(opened.IsReadOnly);
+                Assert.Equal("first", opened.Text);
+                fixture.Host.Execute(isLibrary ? "Library.CloseGlobalLibrary" : "Application.CloseProject", opened);
+
+                SearchAndOpen(fixture, command, "Plant", true);
+
+                opened = fixture.Open(isLibrary);
+                Assert.False(opened.IsReadOnly);
+            }
+        }
+    }
+}
