@@ -1,0 +1,66 @@
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.FrameApplication;
+using Xunit;
+
+namespace TcGateway.Tests
+{
+    public class CreateItemDialogTests
+    {
+        private static Control Find(Control dialog, string name)
+        {
+            return dialog.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void TheDialogProposesNameTypesAndIdsAndKeepsOkForRequiredValues()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                var source = fixture.New("Plant");
+                string name = null, types = null, itemId = null, revisionId = null;
+                bool idLocked = false, okWithRequiredBlank = true, okAfterSwitchBack = false, openAfterBadName = false;
+
+                fixture.Run("Versioning.ContextMenu.CreateItem", source, dialog =>
+                {
+                    name = Find(dialog, "txtItemName").Text;
+                    var typeBox = (ComboBox)Find(dialog, "comboBoxTeamCenterType");
+                    types = string.Join(",", typeBox.Items.Cast<object>());
+                    Button assign = Descendants(dialog.ViewControl).OfType<Button>().First(b => b.AccessibleName == "Assign");
+                    assign.PerformClick();
+                    itemId = Find(dialog, "txtItemId").Text;
+                    revisionId = Find(dialog, "txtRevisionId").Text;
+                    idLocked = ((TextBox)Find(dialog, "txtItemId")).ReadOnly || !Find(dialog, "txtItemId").Enabled;
+
+                    typeBox.SelectedItem = typeBox.Items.Cast<object>().First(i => i.ToString() == "Machine project");
+                    okWithRequiredBlank = dialog.DialogButtons[0].ButtonEnabled;
+                    typeBox.SelectedItem = typeBox.Items.Cast<object>().First(i => i.ToString() == "Automation project");
+                    okAfterSwitchBack = dialog.DialogButtons[0].ButtonEnabled;
+
+                    Find(dialog, "txtItemName").Text = "bad;name";
+                    dialog.Press("OK");
+                    openAfterBadName = dialog.Visible && dialog.DialogResult != DialogResult.OK;
+                    dialog.Press("Cancel");
+                });
+
+                Assert.Equal("Plant", name);
+                Assert.Contains("Automation project", types);
+                Assert.Contains("Machine project", types);
+                Assert.False(string.IsNullOrEmpty(itemId));
+                Assert.Equal("A", revisionId);
+                Assert.True(idLocked);
+                Assert.False(okWithRequiredBlank);
+                Assert.True(okAfterSwitchBack);
+                Assert.True(openAfterBadName);
+                Assert.DoesNotContain("ProjectCreationSuccess", fixture.MessageIds);
+                Assert.Null(fixture.Open().GetExpandoAttribute("ItemId"));
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+    }
+}
