@@ -6,17 +6,10 @@ namespace TcGateway.Tests
 {
     public class ContextMenuTests
     {
-        private static readonly string[] s_Commands =
-        {
-            "Versioning.ContextMenu.CreateItem", "Versioning.ContextMenu.Save", "Versioning.ContextMenu.CheckOut",
-            "Versioning.ContextMenu.CheckIn", "Versioning.ContextMenu.CancelCheckOut", "Versioning.ContextMenu.Revise",
-            "Versioning.ContextMenu.Export"
-        };
-
         /// <summary>The enabled commands of the context menu, in its order, as opening it shows them.</summary>
         private static string[] Enabled(HostFixture fixture, params object[] objects)
         {
-            return s_Commands.Where(c => fixture.Host.IsEnabled(c, objects)).Select(c => c.Substring(c.LastIndexOf('.') + 1)).ToArray();
+            return fixture.Host.ContextMenu.Items.Select(i => i.CommandId).Where(c => fixture.Host.IsEnabled(c, objects)).Select(c => c.Substring(c.LastIndexOf('.') + 1)).ToArray();
         }
 
         [Fact]
@@ -26,18 +19,17 @@ namespace TcGateway.Tests
             {
                 Behind.Connect(fixture, "anna");
                 CoreObject plain = fixture.New("Plain");
-                Enabled(fixture, plain);
                 Assert.Equal(new[] { "CreateItem" }, Enabled(fixture, plain));
 
                 CoreObject versioned = fixture.NewVersioned("Plant", "IT1", "A");
                 Assert.Equal(new[] { "CreateItem", "CheckIn", "CancelCheckOut", "Revise", "Export" }, Enabled(fixture, versioned));
 
                 versioned.Text = "changed";
-                Assert.Equal(new[] { "CreateItem", "Save", "CheckIn", "CancelCheckOut", "Revise" }, Enabled(fixture, versioned));
+                Assert.Equal(new[] { "Save", "CreateItem", "CheckIn", "CancelCheckOut", "Revise" }, Enabled(fixture, versioned));
 
                 versioned.Project.Save();
                 new Siemens.Automation.TcGateway.Basic.VersionInfoManager().WriteToElement(new Siemens.Automation.TcGateway.Basic.CoreObjectUtil().GetVersionInfoXmlPath(versioned), "IsModified", "True");
-                Assert.Equal(new[] { "CreateItem", "Save", "CheckIn", "CancelCheckOut", "Revise" }, Enabled(fixture, versioned));
+                Assert.Equal(new[] { "Save", "CreateItem", "CheckIn", "CancelCheckOut", "Revise" }, Enabled(fixture, versioned));
 
                 CoreObject library = fixture.NewVersioned("Parts", "LIB1", "A", true);
                 Assert.Empty(Enabled(fixture, versioned, library));
@@ -54,7 +46,6 @@ namespace TcGateway.Tests
                 string folder = versioned.Project.DirectoryPath;
                 fixture.Host.Execute("Application.CloseProject", versioned);
                 var reopened = (HostProject)fixture.Host.Projects.Open(folder, false, true, false).ReturnValue;
-                Enabled(fixture, reopened.Root);
 
                 Assert.Equal(new[] { "CreateItem", "CheckOut", "Revise", "Export" }, Enabled(fixture, reopened.Root));
             }
@@ -66,7 +57,6 @@ namespace TcGateway.Tests
             using (var fixture = new HostFixture())
             {
                 CoreObject versioned = fixture.NewVersioned("Plant", "IT1", "A");
-                Enabled(fixture, versioned);
                 Assert.Equal(new[] { "Export" }, Enabled(fixture, versioned));
 
                 Behind.Connect(fixture, "anna");
