@@ -81,6 +81,7 @@ namespace Siemens.Automation.FrameApplication
             Context.RegisterPerLoad("Siemens.Automation.CommonServices.GenericBrowser", c => new GenericBrowserDlc(m_GridViews));
             CommandProcessor.AddTarget(Projects);
             Projects.ContextCreated = StartObjectContext;
+            Projects.AskPath = AskPath;
 
             foreach (string file in registrationFiles)
             {
@@ -135,6 +136,20 @@ namespace Siemens.Automation.FrameApplication
             object dlc = Activator.CreateInstance(type, true);
             (dlc as AbstractDlc)?.Attach(Context);
             return dlc;
+        }
+
+        /// <summary>Asks for a folder path in a small dialog; returns null on Cancel.</summary>
+        private string AskPath(string caption, string proposal)
+        {
+            using (var frame = new DialogFrame { Caption = caption })
+            {
+                var panel = new System.Windows.Forms.Panel { Height = 60, Width = 460 };
+                panel.Controls.Add(new System.Windows.Forms.Label { Text = "Folder:", Location = new Point(8, 10), AutoSize = true });
+                var path = new System.Windows.Forms.TextBox { Name = "Path", Location = new Point(8, 30), Width = 440, Text = proposal ?? Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY") };
+                panel.Controls.Add(path);
+                frame.SetView(panel);
+                return frame.ShowDialog(System.Windows.Forms.Form.ActiveForm) == System.Windows.Forms.DialogResult.OK ? path.Text : null;
+            }
         }
 
         private void StartObjectContext(WorkingContext context)

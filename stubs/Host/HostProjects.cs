@@ -34,7 +34,7 @@ namespace Siemens.Automation.ProjectManager
         /// <summary>Called for each new project or library context, to start the plug-in's DLCs there.</summary>
         public Action<WorkingContext> ContextCreated { get; set; }
 
-        /// <summary>Asks the user for a path (save as); set by the main window.</summary>
+        /// <summary>Asks the user for a path (new, open, save as).</summary>
         public Func<string, string, string> AskPath { get; set; }
 
         public event EventHandler Changed;

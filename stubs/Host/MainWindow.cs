@@ -70,7 +70,6 @@ namespace Siemens.Automation.FrameApplication
             MainMenuStrip = menu;
 
             host.Projects.Changed += (s, e) => RefreshTree();
-            host.Projects.AskPath = AskPath;
             host.Feedback.Logged += (s, e) => AddLog(e.Entry);
             host.Feedback.MessageBoxPresenter = entry => MessageBoxForm.Show(this, host, entry);
             host.Feedback.Progress += (s, e) =>
@@ -155,20 +154,6 @@ namespace Siemens.Automation.FrameApplication
         {
             m_Log.Items.Add(line);
             m_Log.TopIndex = Math.Max(0, m_Log.Items.Count - 1);
-        }
-
-        /// <summary>Asks for a folder path in a small dialog; returns null on Cancel.</summary>
-        private string AskPath(string caption, string proposal)
-        {
-            using (var frame = new DialogFrame { Caption = caption })
-            {
-                var panel = new Panel { Height = 60, Width = 460 };
-                panel.Controls.Add(new Label { Text = "Folder:", Location = new Point(8, 10), AutoSize = true });
-                var path = new TextBox { Name = "Path", Location = new Point(8, 30), Width = 440, Text = proposal ?? m_Host.Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY") };
-                panel.Controls.Add(path);
-                frame.SetView(panel);
-                return frame.ShowDialog(this) == DialogResult.OK ? path.Text : null;
-            }
         }
 
         /// <summary>Shows a settings page: a text box bound to the page's property and a browse button, handed to the page's hooks.</summary>
