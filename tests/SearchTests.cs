@@ -103,5 +103,43 @@ namespace TcGateway.Tests
                 Assert.False(opened.IsReadOnly);
             }
         }
+
+        [Fact]
+        public void AnUnmodifiedCachedCopyIsReused()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CheckedInItem(fixture, "Plant");
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", false);
+                CoreObject opened = fixture.Open();
+                string marker = System.IO.Path.Combine(opened.Project.DirectoryPath, "local.txt");
+                System.IO.File.WriteAllText(marker, "kept");
+                fixture.Host.Execute("Application.CloseProject", opened);
+
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", false);
+
+                Assert.True(System.IO.File.Exists(marker));
+                Assert.True(fixture.Open().IsReadOnly);
+            }
+        }
+
+        [Fact]
+        public void ACheckOutHeldByAnotherUserOpensReadOnlyWithAWarning()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "bob");
+                CoreObject copy = fixture.NewItem("Plant");
+                fixture.Host.Execute("TcGateway.Menu.Disconnect");
+                Behind.Connect(fixture, "anna");
+                fixture.Host.Execute("Application.CloseProject", copy);
+
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", true);
+
+                Assert.Contains("AdapterWarning", fixture.MessageIds);
+                Assert.True(fixture.Open().IsReadOnly);
+            }
+        }
     }
 }
