@@ -7,11 +7,6 @@ namespace TcGateway.Tests
 {
     public class CreateItemDialogTests
     {
-        private static Control Find(Control dialog, string name)
-        {
-            return dialog.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void TheDialogProposesNameTypesAndIdsAndKeepsOkForRequiredValues()
         {
@@ -24,21 +19,21 @@ namespace TcGateway.Tests
 
                 fixture.Run("Versioning.ContextMenu.CreateItem", source, dialog =>
                 {
-                    name = Find(dialog, "txtItemName").Text;
-                    var typeBox = (ComboBox)Find(dialog, "comboBoxTeamCenterType");
+                    name = HostFixture.Find(dialog, "txtItemName").Text;
+                    var typeBox = (ComboBox)HostFixture.Find(dialog, "comboBoxTeamCenterType");
                     types = string.Join(",", typeBox.Items.Cast<object>());
-                    Button assign = Descendants(dialog.ViewControl).OfType<Button>().First(b => b.AccessibleName == "Assign");
+                    Button assign = HostFixture.Descendants(dialog.ViewControl).OfType<Button>().First(b => b.AccessibleName == "Assign");
                     assign.PerformClick();
-                    itemId = Find(dialog, "txtItemId").Text;
-                    revisionId = Find(dialog, "txtRevisionId").Text;
-                    idLocked = ((TextBox)Find(dialog, "txtItemId")).ReadOnly || !Find(dialog, "txtItemId").Enabled;
+                    itemId = HostFixture.Find(dialog, "txtItemId").Text;
+                    revisionId = HostFixture.Find(dialog, "txtRevisionId").Text;
+                    idLocked = ((TextBox)HostFixture.Find(dialog, "txtItemId")).ReadOnly || !HostFixture.Find(dialog, "txtItemId").Enabled;
 
                     typeBox.SelectedItem = typeBox.Items.Cast<object>().First(i => i.ToString() == "Machine project");
                     okWithRequiredBlank = dialog.DialogButtons[0].ButtonEnabled;
                     typeBox.SelectedItem = typeBox.Items.Cast<object>().First(i => i.ToString() == "Automation project");
                     okAfterSwitchBack = dialog.DialogButtons[0].ButtonEnabled;
 
-                    Find(dialog, "txtItemName").Text = "bad;name";
+                    HostFixture.Find(dialog, "txtItemName").Text = "bad;name";
                     dialog.Press("OK");
                     openAfterBadName = dialog.Visible && dialog.DialogResult != DialogResult.OK;
                     dialog.Press("Cancel");
@@ -58,9 +53,5 @@ namespace TcGateway.Tests
             }
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-        }
     }
 }

@@ -105,6 +105,22 @@ namespace TcGateway.Tests
             return Open(isLibrary);
         }
 
+        /// <summary>The VersionInfo.xml of a copy.</summary>
+        public static string VersionInfo(CoreObject copy)
+        {
+            return new CoreObjectUtil().GetVersionInfoXmlPath(copy);
+        }
+
+        public static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
+        public static System.Windows.Forms.Control Find(System.Windows.Forms.Control dialog, string name)
+        {
+            return dialog.Controls.Find(name, true)[0];
+        }
+
         public void Dispose()
         {
             Host.Execute("Application.Exit");

@@ -10,11 +10,6 @@ namespace TcGateway.Tests
 {
     public class LockTests
     {
-        private static string VersionInfo(CoreObject copy)
-        {
-            return new CoreObjectUtil().GetVersionInfoXmlPath(copy);
-        }
-
         private static bool CheckedOutByMe(HostFixture fixture, CoreObject copy)
         {
             var businessLogic = (ITcGatewayBusinessLogic)fixture.Host.Context.Load("Siemens.Automation.TcGateway.BusinessLogic.TcGatewayBusinessLogicDlc");
@@ -38,7 +33,7 @@ namespace TcGateway.Tests
                 copy = fixture.Open(isLibrary);
                 Assert.True(copy.IsReadOnly);
                 Assert.Equal("second", copy.Text);
-                Assert.Equal("2", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
+                Assert.Equal("2", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "DatasetVersionId"));
                 Assert.Contains(kind + "CheckInSuccess", fixture.MessageIds);
                 Assert.False(CheckedOutByMe(fixture, copy));
 
@@ -62,7 +57,7 @@ namespace TcGateway.Tests
                 fixture.Run("Versioning.ContextMenu.CheckIn", copy);
                 copy = fixture.Open();
                 File.WriteAllText(copy.Persistence.ProjectPath, File.ReadAllText(copy.Persistence.ProjectPath).Replace("second", "stale"));
-                new VersionInfoManager().WriteToElement(VersionInfo(copy), "DatasetVersionId", "1");
+                new VersionInfoManager().WriteToElement(HostFixture.VersionInfo(copy), "DatasetVersionId", "1");
                 fixture.Host.Execute("Application.CloseProject", copy);
                 copy = ((HostProject)fixture.Host.Projects.Open(copy.Persistence.ProjectPath, false, true, false).ReturnValue).Root;
                 string shown = null;
@@ -77,7 +72,7 @@ namespace TcGateway.Tests
                 copy = fixture.Open();
                 Assert.False(copy.IsReadOnly);
                 Assert.Equal("second", copy.Text);
-                Assert.Equal("2", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
+                Assert.Equal("2", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "DatasetVersionId"));
             }
         }
 

@@ -10,17 +10,12 @@ namespace TcGateway.Tests
 {
     public class SearchTests
     {
-        private static Control Find(Control dialog, string name)
-        {
-            return dialog.Controls.Find(name, true)[0];
-        }
-
         /// <summary>Types into the search dialog, presses Search and returns the result grid.</summary>
         private static Grid Search(DialogFrame dialog, string box, string text)
         {
-            Find(dialog, box).Text = text;
-            ((Button)Find(dialog, "m_SearchButton")).PerformClick();
-            return (Grid)Find(dialog, "m_SearchGridPanel").Controls.OfType<Grid>().First();
+            HostFixture.Find(dialog, box).Text = text;
+            ((Button)HostFixture.Find(dialog, "m_SearchButton")).PerformClick();
+            return (Grid)HostFixture.Find(dialog, "m_SearchGridPanel").Controls.OfType<Grid>().First();
         }
 
         /// <summary>Searches, expands the first item and opens its first revision, with "Check out" as given.</summary>
@@ -31,8 +26,8 @@ namespace TcGateway.Tests
                 Grid grid = Search(dialog, "m_TiaNameTextBox", name);
                 grid.ToggleRow(grid.Rows[0]);
                 grid.SelectRow(grid.Rows[1]);
-                ((CheckBox)Find(dialog, "m_CheckOutCheckBox")).Checked = checkOut;
-                ((Button)Find(dialog, "m_OpenButton")).PerformClick();
+                ((CheckBox)HostFixture.Find(dialog, "m_CheckOutCheckBox")).Checked = checkOut;
+                ((Button)HostFixture.Find(dialog, "m_OpenButton")).PerformClick();
                 if (dialog.Visible) dialog.Press("Cancel");
             });
         }
@@ -59,13 +54,13 @@ namespace TcGateway.Tests
 
                 fixture.Run("TcGateway.Menu.SearchAndOpenProject", null, dialog =>
                 {
-                    searchEnabledWhenBlank = Find(dialog, "m_SearchButton").Enabled;
+                    searchEnabledWhenBlank = HostFixture.Find(dialog, "m_SearchButton").Enabled;
                     Grid grid = Search(dialog, "m_TiaNameTextBox", "Pl*");
                     found = grid.Rows.Count;
                     grid.ToggleRow(grid.Rows[0]);
                     revisions = grid.Rows.Count - found;
                     grid.SelectRow(grid.Rows[1]);
-                    openEnabled = Find(dialog, "m_OpenButton").Enabled;
+                    openEnabled = HostFixture.Find(dialog, "m_OpenButton").Enabled;
                     grid = Search(dialog, "m_TiaNameTextBox", "Nothing");
                     missed = grid.Rows.Count;
                     dialog.Press("Cancel");

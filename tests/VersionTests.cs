@@ -10,11 +10,6 @@ namespace TcGateway.Tests
 {
     public class VersionTests
     {
-        private static string VersionInfo(CoreObject copy)
-        {
-            return new CoreObjectUtil().GetVersionInfoXmlPath(copy);
-        }
-
         [Theory]
         [InlineData(false, "Project")]
         [InlineData(true, "Library")]
@@ -30,8 +25,8 @@ namespace TcGateway.Tests
                 fixture.Run("Versioning.ContextMenu.Save", copy);
 
                 Assert.Contains(kind + "SaveVersionSuccess", fixture.MessageIds);
-                Assert.Equal("2", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
-                Assert.Equal("False", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "IsModified"));
+                Assert.Equal("2", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "DatasetVersionId"));
+                Assert.Equal("False", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "IsModified"));
                 Assert.False(copy.Persistence.IsModified);
             }
         }
@@ -44,14 +39,14 @@ namespace TcGateway.Tests
                 Behind.Connect(fixture, "anna");
                 CoreObject copy = fixture.NewItem("Plant");
                 copy.Text = "second";
-                new VersionInfoManager().WriteToElement(VersionInfo(copy), "DatasetVersionId", "0");
+                new VersionInfoManager().WriteToElement(HostFixture.VersionInfo(copy), "DatasetVersionId", "0");
                 fixture.Answers.Enqueue(ConfirmationResult.No);
 
                 fixture.Run("Versioning.ContextMenu.Save", copy);
 
                 Assert.Contains("StaleDatasetOnSave", fixture.MessageIds);
                 Assert.DoesNotContain("ProjectSaveVersionSuccess", fixture.MessageIds);
-                Assert.Equal("0", new VersionInfoManager().ReadFromElement(VersionInfo(copy), "DatasetVersionId"));
+                Assert.Equal("0", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "DatasetVersionId"));
             }
         }
 
@@ -63,16 +58,11 @@ namespace TcGateway.Tests
                 Behind.Connect(fixture, "anna");
                 CoreObject copy = fixture.NewItem("Plant");
                 copy.Text = "second";
-                File.Delete(VersionInfo(copy));
+                File.Delete(HostFixture.VersionInfo(copy));
 
                 Assert.False(fixture.Host.IsEnabled("Versioning.ContextMenu.Save", copy));
                 Assert.Contains("FileMissingWarning", fixture.MessageIds);
             }
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         [Theory]
@@ -91,7 +81,7 @@ namespace TcGateway.Tests
                 fixture.Run("Versioning.ContextMenu.Revise", copy, dialog =>
                 {
                     readOnlyName = ((TextBox)dialog.Controls.Find("textBoxName", true)[0]).ReadOnly + "/" + ((TextBox)dialog.Controls.Find("txtboxItemID", true)[0]).ReadOnly;
-                    Descendants(dialog.ViewControl).OfType<Button>().First().PerformClick();
+                    HostFixture.Descendants(dialog.ViewControl).OfType<Button>().First().PerformClick();
                     proposed = dialog.Controls.Find("textBoxRevID", true)[0].Text;
                     dialog.Press("OK");
                 });
