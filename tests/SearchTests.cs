@@ -136,5 +136,27 @@ namespace TcGateway.Tests
                 Assert.True(fixture.Open().IsReadOnly);
             }
         }
+
+        [Fact]
+        public void ALocallyModifiedCopyIsKeptWhenTheUserSaysSo()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CheckedInItem(fixture, "Plant");
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", false);
+                CoreObject opened = fixture.Open();
+                new Siemens.Automation.TcGateway.Basic.VersionInfoManager().WriteToElement(HostFixture.VersionInfo(opened), "IsModified", "True");
+                fixture.Host.Execute("Application.CloseProject", opened);
+                string marker = System.IO.Path.Combine(opened.Project.DirectoryPath, "local.txt");
+                System.IO.File.WriteAllText(marker, "kept");
+                fixture.Answers.Enqueue(Siemens.Automation.CommonServices.FeedbackService.ConfirmationResult.Custom1);
+
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", false);
+
+                Assert.Contains("OpenObjectWarningInfo", fixture.MessageIds);
+                Assert.True(System.IO.File.Exists(marker));
+            }
+        }
     }
 }
