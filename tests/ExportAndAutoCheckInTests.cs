@@ -8,13 +8,15 @@ namespace TcGateway.Tests
 {
     public class ExportAndAutoCheckInTests
     {
-        [Fact]
-        public void ExportSavesAnUnlinkedCopyAndReopensTheOriginal()
+        [Theory]
+        [InlineData(false, "Project", ".hprj")]
+        [InlineData(true, "Library", ".hlib")]
+        public void ExportSavesAnUnlinkedCopyAndReopensTheOriginal(bool isLibrary, string kind, string extension)
         {
             using (var fixture = new HostFixture())
             {
                 Behind.Connect(fixture, "anna");
-                CoreObject copy = fixture.NewItem("Plant");
+                CoreObject copy = fixture.NewItem("Plant", isLibrary);
                 string original = copy.Persistence.ProjectPath;
                 string target = Path.Combine(fixture.DataFolder, "Export", "PlantCopy");
 
@@ -24,22 +26,26 @@ namespace TcGateway.Tests
                     dialog.Press("OK");
                 });
 
-                Assert.Contains("ProjectExportSuccess", fixture.MessageIds);
-                string exported = Path.Combine(target, "PlantCopy.hprj");
+                Assert.Contains(kind + "ExportSuccess", fixture.MessageIds);
+                string exported = Path.Combine(target, "PlantCopy" + extension);
                 Assert.True(File.Exists(exported));
                 Assert.DoesNotContain("ItemId", File.ReadAllText(exported));
-                Assert.Equal(original, fixture.Open().Persistence.ProjectPath);
-                Assert.NotNull(fixture.Open().GetExpandoAttribute("ItemId"));
+                Assert.Equal(original, fixture.Open(isLibrary).Persistence.ProjectPath);
+                Assert.NotNull(fixture.Open(isLibrary).GetExpandoAttribute("ItemId"));
             }
         }
 
         [Fact]
-        public void ClosingACheckedOutCopyChecksItIn()
+        public void SavingACheckedOutCopyMarksItModifiedAndClosingChecksItIn()
         {
             using (var fixture = new HostFixture())
             {
                 Behind.Connect(fixture, "anna");
                 CoreObject copy = fixture.NewItem("Plant");
+                copy.Text = "second";
+
+                fixture.Host.Execute("Application.SaveProject", copy);
+                Assert.Equal("true", new Siemens.Automation.TcGateway.Basic.VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "IsModified"), ignoreCase: true);
 
                 fixture.Host.Execute("Application.CloseProject", copy);
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -14,6 +15,7 @@ namespace TcGateway.Tests
         /// <summary>Opens the cache settings page from the main window's Options menu, types a path and presses OK.</summary>
         private static void EnterCachePath(HostFixture fixture, string path)
         {
+            Func<Siemens.Automation.CommonServices.FeedbackEntry, ConfirmationResult> presenter = fixture.Host.Feedback.MessageBoxPresenter;
             using (var window = new MainWindow(fixture.Host))
             {
                 HostDialogs.Hook = form =>
@@ -32,6 +34,7 @@ namespace TcGateway.Tests
                 var options = (ToolStripMenuItem)window.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Options");
                 options.DropDownItems[0].PerformClick();
             }
+            fixture.Host.Feedback.MessageBoxPresenter = presenter;
         }
 
         [Fact]
@@ -45,6 +48,8 @@ namespace TcGateway.Tests
 
                 Assert.Contains("TcCacheGatewayPathUpdateWarning", fixture.MessageIds);
                 Assert.Equal(cache, fixture.Host.Settings.GetValue<string>(CachePath));
+                Behind.Connect(fixture, "anna");
+                Assert.StartsWith(Path.Combine(cache, "TC"), fixture.NewItem("Plant").Persistence.ProjectPath);
             }
         }
 

@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.CommonServices.FeedbackService;
+using Siemens.Automation.FrameApplication;
 using Siemens.Automation.ProjectManager;
 using Siemens.Automation.TcGateway.Basic;
 using Xunit;
@@ -62,6 +64,37 @@ namespace TcGateway.Tests
 
                 Assert.False(fixture.Host.IsEnabled("Versioning.ContextMenu.Save", copy));
                 Assert.Contains("FileMissingWarning", fixture.MessageIds);
+            }
+        }
+
+        [Fact]
+        public void AFailedWriteToTheRepositoryShowsItsDetailsInTheBox()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject copy = fixture.NewItem("Plant");
+                copy.Text = "second";
+                string firstDataset = Directory.GetFiles(Path.Combine(fixture.DataFolder, "Repository"), "1.zip", SearchOption.AllDirectories).Single();
+                Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(firstDataset), "2.zip"));
+                string details = null;
+                fixture.Host.Feedback.MessageBoxPresenter = entry =>
+                {
+                    Action<Form> answer = HostDialogs.Hook;
+                    HostDialogs.Hook = form =>
+                    {
+                        details = string.Join("|", HostFixture.Descendants(form).OfType<TextBox>().Select(t => t.Text));
+                        answer(form);
+                    };
+                    try { return MessageBoxForm.Show(null, fixture.Host, entry); }
+                    finally { HostDialogs.Hook = answer; }
+                };
+
+                fixture.Run("Versioning.ContextMenu.Save", copy);
+
+                Assert.Equal("RepositoryAccessError", fixture.MessageIds.Last());
+                Assert.Contains("2.zip", details);
+                Assert.Equal("1", new VersionInfoManager().ReadFromElement(HostFixture.VersionInfo(copy), "DatasetVersionId"));
             }
         }
 

@@ -117,7 +117,9 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
             catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is InvalidDataException
                 || exception is System.Xml.XmlException)
             {
-                return new CommandResult(CommandReturnCodes.Error) { Exception = new AdapterException(exception.Message) };
+                // The system's message goes with the error as its details.
+                var details = new UserException("Siemens.Automation.TcGateway.Basic.CommonFeedback", "AdapterError", exception.Message);
+                return new CommandResult(CommandReturnCodes.Error) { Exception = new AdapterException(details) { CustomMessageId = "RepositoryAccessError" } };
             }
         }
 

@@ -117,6 +117,7 @@ namespace Siemens.Automation.FrameApplication
         public CommandResult Execute(string commandId, params object[] commandObjects)
         {
             ICommand command = CommandProcessor.CreateCommand(commandId, commandObjects);
+            Projects.Selection = commandObjects.FirstOrDefault() as CoreObject ?? Projects.Selection;
             CommandProcessor.Execute(command);
             return command.CommandResult;
         }

@@ -41,6 +41,9 @@ namespace Siemens.Automation.ProjectManager
 
         public IList<HostProject> OpenObjects { get { return m_Open; } }
 
+        /// <summary>The object a command was last chosen on; a library command without objects is about its library.</summary>
+        public CoreObject Selection { get; set; }
+
         public HostProject CurrentTiaProject { get { return m_Open.FirstOrDefault(p => !p.IsLibrary); } }
 
         public ICorePersistence CurrentProject { get { return CurrentTiaProject; } }
@@ -255,9 +258,9 @@ namespace Siemens.Automation.ProjectManager
                 IWorkingContext context = (command as Command)?.WorkingContext;
                 project = m_Open.FirstOrDefault(p => p.Context == context);
             }
-            if (project == null && !isLibrary)
+            if (project == null)
             {
-                project = CurrentTiaProject;
+                project = isLibrary ? m_Open.FirstOrDefault(p => p.IsLibrary && p.Root == Selection) : CurrentTiaProject;
             }
             return project;
         }
