@@ -13,8 +13,9 @@ namespace TcGateway.Tests
         private const string CachePath = "TcGatwaySettings/TcCachePathTextBox";
 
         /// <summary>Opens the cache settings page from the main window's Options menu, types a path and presses OK.</summary>
-        private static void EnterCachePath(HostFixture fixture, string path)
+        private static string EnterCachePath(HostFixture fixture, string path)
         {
+            string refusal = null;
             Func<Siemens.Automation.CommonServices.FeedbackEntry, ConfirmationResult> presenter = fixture.Host.Feedback.MessageBoxPresenter;
             using (var window = new MainWindow(fixture.Host))
             {
@@ -29,12 +30,15 @@ namespace TcGateway.Tests
                     var textBox = (TextBox)form.Controls.Find("SettingsTextBox", true)[0];
                     textBox.Text = path;
                     ((DialogFrame)form).Press("OK");
-                    if (form.Visible) ((DialogFrame)form).Press("Cancel");
+                    if (!form.Visible) return;
+                    refusal = form.Controls.Find("SettingsError", true)[0].Text;
+                    ((DialogFrame)form).Press("Cancel");
                 };
                 var options = (ToolStripMenuItem)window.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Options");
                 options.DropDownItems[0].PerformClick();
             }
             fixture.Host.Feedback.MessageBoxPresenter = presenter;
+            return refusal;
         }
 
         [Fact]
@@ -73,7 +77,9 @@ namespace TcGateway.Tests
         {
             using (var fixture = new HostFixture())
             {
-                EnterCachePath(fixture, Path.Combine(fixture.DataFolder, "Missing"));
+                string missing = Path.Combine(fixture.DataFolder, "Missing");
+
+                Assert.Equal("The path '" + missing + "' is not valid. Enter the full path of an existing folder.", EnterCachePath(fixture, missing));
 
                 Assert.DoesNotContain("TcCacheGatewayPathUpdateWarning", fixture.MessageIds);
                 Assert.Equal(fixture.Host.Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY"), fixture.Host.Settings.GetValue<string>(CachePath));

@@ -193,7 +193,6 @@ namespace Siemens.Automation.FrameApplication
             if (validator != null && !validator.ValidateValue(textBox.Text, null, null, errorInfo))
             {
                 error.Text = errorInfo.ErrorDescription;
-                textBox.Text = adapter.PropertyValue as string;
                 return false;
             }
             error.Text = string.Empty;
