@@ -30,5 +30,11 @@ namespace Siemens.Automation.TcGateway.Basic
 
         /// <summary>Additional properties entered by the user.</summary>
         List<ITcAdditionalProperties> AdditionalProperties { get; set; }
+
+        /// <summary>Repository folder a new item is filed in; empty when none was chosen.</summary>
+        string FolderId { get; set; }
+
+        /// <summary>Repository projects chosen for a new item, key → name.</summary>
+        Dictionary<string, string> Project { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using Siemens.Automation.Basics;
 using Siemens.Automation.CommonServices;
@@ -63,6 +64,8 @@ namespace Siemens.Automation.TcGateway.Basic
             tcGatewayObject.Comment = GetText(tcGatewayObjectProperties, "Comment");
             tcGatewayObject.NewRevisionId = GetText(tcGatewayObjectProperties, "NewRevisionId");
             tcGatewayObject.ArchiveFilePath = GetText(tcGatewayObjectProperties, "ArchiveFilePath");
+            tcGatewayObject.FolderId = GetText(tcGatewayObjectProperties, "FolderId");
+            tcGatewayObject.Project = tcGatewayObjectProperties["Project"] as Dictionary<string, string>;
             return tcGatewayObject;
         }
 

@@ -23,6 +23,10 @@ namespace Siemens.Automation.TcGateway.Basic
 
         public List<ITcAdditionalProperties> AdditionalProperties { get; set; }
 
+        public string FolderId { get; set; }
+
+        public Dictionary<string, string> Project { get; set; }
+
         /// <summary>Copies the object; the copy has its own list of additional properties.</summary>
         public object Clone()
         {

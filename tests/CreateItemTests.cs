@@ -1,8 +1,12 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using Siemens.Automation.ProjectManager;
 using Siemens.Automation.TcGateway.Basic;
+using Siemens.Automation.TcGateway.Ui;
+using Siemens.Automation.UI.Controls.Grid;
 using Xunit;
 
 namespace TcGateway.Tests
@@ -38,6 +42,50 @@ namespace TcGateway.Tests
                     ZipArchiveEntry starter = zip.Entries.Single(e => e.Name == "Plant" + extension);
                     Assert.Contains("first", new StreamReader(starter.Open()).ReadToEnd());
                 }
+            }
+        }
+
+        [Fact]
+        public void TheValuesCorrectedAfterARefusedOkAndTheChosenFolderAndProjectReachTheStore()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                CoreObject source = fixture.New("Fourth");
+                bool openAfterBlankName = false;
+
+                fixture.Run("Versioning.ContextMenu.CreateItem", source, dialog =>
+                {
+                    if (dialog.ViewControl is FolderHierarchyUserControl)
+                    {
+                        var tree = (Siemens.Automation.UI.Controls.TreeView)HostFixture.Find(dialog, "folderHierarchyTreeView");
+                        tree.SelectedNode = (Siemens.Automation.UI.Controls.TreeNode)tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Libraries");
+                        dialog.Press("OK");
+                        return;
+                    }
+                    if (!(dialog.ViewControl is TcItemCreationControl))
+                    {
+                        Grid grid = HostFixture.Descendants(dialog).OfType<Grid>().Single();
+                        grid.SelectRow(grid.Rows[0]);
+                        Behind.Invoke(grid.Body, "OnKeyDown", new KeyEventArgs(Keys.Space));
+                        dialog.Press("OK");
+                        return;
+                    }
+                    HostFixture.Descendants(dialog.ViewControl).OfType<Button>().First(b => b.AccessibleName == "Assign").PerformClick();
+                    HostFixture.Find(dialog, "txtItemName").Text = "";
+                    dialog.Press("OK");
+                    openAfterBlankName = dialog.Visible && dialog.DialogResult != DialogResult.OK;
+                    HostFixture.Find(dialog, "txtItemName").Text = "Fourth item";
+                    ((Button)HostFixture.Find(HostFixture.Find(dialog, "txtFolder"), "DropDownButton")).PerformClick();
+                    ((Button)HostFixture.Find(HostFixture.Find(dialog, "txtProject"), "DropDownButton")).PerformClick();
+                    dialog.Press("OK");
+                });
+
+                Assert.True(openAfterBlankName);
+                XElement item = XDocument.Load(Path.Combine(fixture.DataFolder, "Repository", "local", "store.xml")).Root.Element("Item");
+                Assert.Equal("Fourth item", (string)item.Attribute("Name"));
+                Assert.Equal("F2", (string)item.Attribute("Folder"));
+                Assert.Equal("P100", (string)item.Element("Project").Attribute("Key"));
             }
         }
 

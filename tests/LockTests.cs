@@ -69,6 +69,7 @@ namespace TcGateway.Tests
                 });
 
                 Assert.Contains("Plant [", shown);
+                Assert.DoesNotContain(fixture.Host.Feedback.Entries, e => e.Message.Kind == "Error");
                 copy = fixture.Open();
                 Assert.False(copy.IsReadOnly);
                 Assert.Equal("second", copy.Text);

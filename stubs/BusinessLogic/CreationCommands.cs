@@ -110,8 +110,9 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
         }
 
         /// <summary>
-        /// Objects [core object], {TcGatewayObject with AdditionalProperties}: creates the item, its
-        /// first revision and its first dataset version, a zip of the object's folder →
+        /// Objects [core object], {TcGatewayObject with AdditionalProperties, FolderId, Project}: creates
+        /// the item in the folder (the root when none) with the chosen projects, its first revision
+        /// and its first dataset version, a zip of the object's folder →
         /// IVersionInformation (ItemId, UniqueRevisionId, DatasetVersionId, TeamcenterType).
         /// </summary>
         private object CreateItem(ICommand command)
@@ -132,6 +133,7 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
             List<ITcAdditionalProperties> additionalProperties = tcGatewayObject.AdditionalProperties ?? new List<ITcAdditionalProperties>();
             EnsureRequiredPropertiesValued(additionalProperties);
 
+            string folderId = string.IsNullOrEmpty(tcGatewayObject.FolderId) ? Store.Configuration.RootFolderId : Store.Configuration.GetFolder(tcGatewayObject.FolderId).FolderUniqueId;
             string name = tcGatewayObject.Name ?? Path.GetFileName(objectFolder);
             var item = new XElement("Item",
                 new XAttribute("ItemId", itemId),
@@ -141,8 +143,9 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
                 new XAttribute("Kind", ServerConfiguration.KindName(tcGatewayObject.Type)),
                 new XAttribute("Owner", Store.User),
                 new XAttribute("Description", tcGatewayObject.Comment ?? string.Empty),
-                new XAttribute("Folder", Store.Configuration.RootFolderId ?? string.Empty),
-                new XAttribute("LastModified", RepositoryStore.Now));
+                new XAttribute("Folder", folderId ?? string.Empty),
+                new XAttribute("LastModified", RepositoryStore.Now),
+                (tcGatewayObject.Project ?? new Dictionary<string, string>()).Select(p => new XElement("Project", new XAttribute("Key", p.Key), new XAttribute("Name", p.Value))));
             WriteProperties(item, additionalProperties, false);
             XElement revision = NewRevision(revisionId, tcGatewayObject.Comment);
             WriteProperties(revision, additionalProperties, true);

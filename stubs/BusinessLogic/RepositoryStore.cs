@@ -12,7 +12,7 @@ namespace Siemens.Automation.TcGateway.BusinessLogic
 {
     /// <summary>
     /// store.xml holds &lt;Item ItemId Name ItemName Type Kind Owner Description Folder LastModified&gt;
-    /// with &lt;Project Key/&gt;, item-level &lt;Property Name&gt;value&lt;/Property&gt; and
+    /// with &lt;Project Key Name/&gt;, item-level &lt;Property Name&gt;value&lt;/Property&gt; and
     /// &lt;Revision RevisionId Status CheckedOutBy CheckOutVersion Owner LastModified Comment&gt;;
     /// a revision holds revision-level properties, &lt;Dataset VersionId File Owner LastModified/&gt;
     /// (File relative to the store folder) and &lt;Link ItemId RevisionId/&gt; to library revisions.

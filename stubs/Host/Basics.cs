@@ -133,7 +133,8 @@ namespace Siemens.Automation.Basics
         public NameObjectCollection() { }
         public NameObjectCollection(int capacity) : base(capacity) { }
 
-        public void Add(string name, object value) { BaseAdd(name, value); }
+        /// <summary>Adds the value, or sets it where the key is present already: one entry a key.</summary>
+        public void Add(string name, object value) { BaseSet(name, value); }
         public void Remove(string name) { BaseRemove(name); }
         public bool Contains(string name) { return BaseGet(name) != null || Array.IndexOf(BaseGetAllKeys(), name) >= 0; }
         public bool ContainsKey(string name) { return Contains(name); }

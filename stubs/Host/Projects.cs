@@ -97,9 +97,10 @@ namespace Siemens.Automation.ProjectManager
 
         public void Save()
         {
+            // A read-only copy has nothing to save: the plug-in saves such copies before it replaces them.
             if (IsReadOnly)
             {
-                throw new UserException("Siemens.Automation.Host", "ReadOnlySave", m_Root.Name);
+                return;
             }
             Write(StarterFilePath, CurrentFormatVersion);
             IsModified = false;
