@@ -288,9 +288,8 @@ namespace Siemens.Automation.TcGateway.Ui
         }
 
         /// <summary>
-        /// The success message is logged before the command result is checked, so it appears even
-        /// when the check-in command fails; the failure is then shown as a message box and false is
-        /// returned.
+        /// A failure is shown as a message box and false is returned; the success message is
+        /// logged only when the check-in succeeded.
         /// </summary>
         protected bool CheckIn(ITcGatewayObject tcGatewayObject)
         {
@@ -302,8 +301,6 @@ namespace Siemens.Automation.TcGateway.Ui
                                                                               "TcGateway.BL.AutoCheckIn",
                                                                               null, interactionData, true);
 
-            DisplayCheckInFeedbackMessages(tcGatewayObject.Type);
-            
             //Display the exception
             if (checkInResult.ReturnCode == CmdResCode.Failure)
             {
@@ -311,6 +308,7 @@ namespace Siemens.Automation.TcGateway.Ui
                 FeebackMessagesHelper.DisplayMessageBox(FeedbackService, CommandProcessor,checkInResult.Exception,title);
                 return false;
             }
+            DisplayCheckInFeedbackMessages(tcGatewayObject.Type);
             return true;
         }
 

@@ -491,7 +491,7 @@ namespace Siemens.Automation.TcGateway.Ui
         {
             if (m_NoData)
             {
-                return base.IsRowCollapsed(rowIdent);
+                return base.IsRowExpanded(rowIdent);
             }
             var result = (bool)m_IsExpanded[rowIdent];
             return result;

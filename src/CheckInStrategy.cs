@@ -78,12 +78,12 @@ namespace Siemens.Automation.TcGateway.Ui
             //Cache project or library storage settings path
             storageSettingsManager.CacheStorageSettingsPath(currentVersionedObjectType);
 
-            // The modified flag is read before the try block, so it reflects the state before any
-            // versioning changes the version record.
-            bool isProjectOrLibModified = IsVersionedProjectLibraryModified(projectOrLibraryObject);
-
             try
             {
+                // The modified flag is read before versioning, so it reflects the state before any
+                // versioning changes the version record.
+                bool isProjectOrLibModified = IsVersionedProjectLibraryModified(projectOrLibraryObject);
+
                 // A new version is created only when the local record says the item was modified;
                 // otherwise the item is checked in as it is.
                 if (isProjectOrLibModified)

@@ -154,16 +154,15 @@ namespace Siemens.Automation.TcGateway.Ui
             CommandResult command = TcGatewayCommonUtils.CreateAndExecuteCommand(m_CommandProcessor, "TcGateway.BL.BlValidateCheckOutPreRequisites", null, arguments, true);
             if (command.ReturnCode == CommandReturnCodes.Error)
             {
-                // The exception is re-tagged so that it is shown as a warning box rather than an
-                // error. This assumes the exception is a UserException and is either an
-                // AdapterException or an AdapterWarning.
-                if ((command.Exception as UserException).MessageId == "AdapterError")
+                // An AdapterException or AdapterWarning is re-tagged so that it is shown as a
+                // warning box rather than an error; any other exception is shown as it is.
+                if (command.Exception is AdapterException adapterException)
                 {
-                    (command.Exception as AdapterException).CustomMessageId = "AdapterWarning";
+                    adapterException.CustomMessageId = "AdapterWarning";
                 }
-                else
+                else if (command.Exception is AdapterWarning adapterWarning)
                 {
-                    (command.Exception as AdapterWarning).CustomMessageId = "AdapterWarning";
+                    adapterWarning.CustomMessageId = "AdapterWarning";
                 }
 
                 //Display warning message since the checkout validation has failed.

@@ -158,11 +158,11 @@ namespace Siemens.Automation.TcGateway.Ui
                     }
                     m_PropertyAdapters.TryGetValue(name, out propertyAdapter);
 
-                    // The handler is added on every lookup, so repeated lookups of the same name
-                    // subscribe it again and RequiredValuePropertyChanged fires once per lookup
-                    // made.
+                    // The handler is removed before it is added, so repeated lookups of the same
+                    // name keep one subscription and RequiredValuePropertyChanged fires once.
                     if (TcProperty.IsRequired && propertyAdapter != null)
                     {
+                        propertyAdapter.PropertyChanged -= OnRequiredPropertyChanged;
                         propertyAdapter.PropertyChanged += OnRequiredPropertyChanged;
                     }
                 }

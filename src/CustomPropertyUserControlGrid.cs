@@ -4,6 +4,7 @@ namespace Siemens.Automation.TcGateway.Ui
 
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
 
     using Siemens.Automation.Basics;
@@ -158,7 +159,7 @@ namespace Siemens.Automation.TcGateway.Ui
                         if ((DateTime) property.Value != DateEntryControl.MinDateTime)
                         {
                             property.Value =
-                                ((DateTime) property.Value).ToString(YyyyMmDdthhMmSszzz);
+                                ((DateTime) property.Value).ToString(YyyyMmDdthhMmSszzz, CultureInfo.InvariantCulture);
                         }
                         else
                         {

@@ -140,14 +140,14 @@ namespace Siemens.Automation.TcGateway.Ui
                 components = null;
             }
 
-            // The label and text box are disposed on every call, whether or not disposing is true.
-            if (m_AdditionalInfoLable != null)
+            // The label and text box are disposed only when disposing is true, not from the finalizer.
+            if (disposing && m_AdditionalInfoLable != null)
             {
                 m_AdditionalInfoLable.Dispose();
                 m_AdditionalInfoLable = null;
             }
 
-            if (m_DetailTextBox != null)
+            if (disposing && m_DetailTextBox != null)
             {
                 m_DetailTextBox.Dispose();
                 m_DetailTextBox = null;

@@ -89,8 +89,8 @@ namespace Siemens.Automation.TcGateway.Ui
 		{
 			if (m_TiaProject != null)
 			{
-				// The handler is added on every call and never removed, so repeated exports add
-				// more handlers to the same project.
+				// The handler is removed before it is added, so repeated exports keep one handler.
+				m_TiaProject.SavedAs -= TiaProjectOnSavedAs;
 				m_TiaProject.SavedAs += TiaProjectOnSavedAs;
 				// The original path and read-only state are captured before the save-as, because
 				// the save-as switches the open item to the copy.

@@ -99,29 +99,29 @@ namespace Siemens.Automation.TcGateway.Ui
             VersionedObjectType currentVersionedObjectType = this.m_CoreObjectUtil.CurrentVersionedObjectType(projectOrLibraryObject);
             this.StorageSettingsManager.CacheStorageSettingsPath(currentVersionedObjectType);
 
-            // Captured before any step can reopen the object. AutoCheckInParentItem uses it to
-            // skip check-in for a read-only source.
-            bool isOriginalObjectReadOnly = projectOrLibraryObject.IsReadOnly;
-            // Taken before SaveAs switches the working object to the new copy, so it still
-            // describes the item this one derives from.
-            ITcGatewayObject previousGatewayObject = this.GetPreviousVersionObjectDetails(projectOrLibraryObject);
-
-            if (!this.ValidateTcCachePath(this.TcCacheManager.TcCache))
-            {
-                return false;
-            }
-
-            if (currentVersionedObjectType == VersionedObjectType.Project)
-            {
-                if (this.m_CoreObjectUtil.IsPrimaryProjectOpenedAsReferenceProject(this.m_WorkingContext))
-                {
-                    this.DisplayFeedBackMessage(this.m_FeedbackMsgCaption, "ReferenceProjectOpenedInfo", null);
-                    return false;
-                }
-            }
-
             try
             {
+                // Captured before any step can reopen the object. AutoCheckInParentItem uses it to
+                // skip check-in for a read-only source.
+                bool isOriginalObjectReadOnly = projectOrLibraryObject.IsReadOnly;
+                // Taken before SaveAs switches the working object to the new copy, so it still
+                // describes the item this one derives from.
+                ITcGatewayObject previousGatewayObject = this.GetPreviousVersionObjectDetails(projectOrLibraryObject);
+
+                if (!this.ValidateTcCachePath(this.TcCacheManager.TcCache))
+                {
+                    return false;
+                }
+
+                if (currentVersionedObjectType == VersionedObjectType.Project)
+                {
+                    if (this.m_CoreObjectUtil.IsPrimaryProjectOpenedAsReferenceProject(this.m_WorkingContext))
+                    {
+                        this.DisplayFeedBackMessage(this.m_FeedbackMsgCaption, "ReferenceProjectOpenedInfo", null);
+                        return false;
+                    }
+                }
+
                 // Read before the copy exists, because the copy will be versioned too. It decides
                 // between linking to the parent and subscribing to library events.
                 bool isPreviouslyVersioned = this.m_CoreObjectUtil.IsVersioned(projectOrLibraryObject);

@@ -13,6 +13,8 @@ namespace Siemens.Automation.TcGateway.Ui
     /// </summary>
     class OpenProjectGrid : Grid
     {
+        private const int WmKeyDown = 0x0100;
+
         internal event EventHandler EnterPressed;
 
         /// <summary>
@@ -29,9 +31,9 @@ namespace Siemens.Automation.TcGateway.Ui
             if (((ExtractIntPtrDataHelper.GetLowIntFromParam(m.WParam)) & 0xFFFF) == (int)Keys.Enter)
             {
                 // The Enter key is always marked as handled, even when no EnterPressed handler is
-                // subscribed.
+                // subscribed; EnterPressed is raised on the key-down message alone, once a keystroke.
                 result = true;
-                if (EnterPressed != null)
+                if (m.Msg == WmKeyDown && EnterPressed != null)
                 {
                     EnterPressed(this, EventArgs.Empty);
                 }

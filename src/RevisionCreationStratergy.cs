@@ -109,23 +109,23 @@ namespace Siemens.Automation.TcGateway.Ui
             // Cache the default storage settings.
             this.StorageSettingsManager.CacheStorageSettingsPath(currenVersionedObjectType);
 
-            // Captured before any save or reopen, because the later auto check-in of the previous
-            // revision depends on the state the object was opened in.
-            bool isProjectOrLibraryObjectReadOnly = projectOrLibraryObject.IsReadOnly;
-
-            // Read before revision so the previous server object still describes the original item
-            // and revision.
-            ITcGatewayObject previousTcGatewayObject = GetPreviousVersionObjectDetails(projectOrLibraryObject);
-
-            if (currenVersionedObjectType == VersionedObjectType.Project && m_CoreObjectUtil.IsPrimaryProjectOpenedAsReferenceProject(m_ViewWorkingContext))
-            {
-                // reference project cant be revised
-                DisplayFeedBackMessage(m_FeedbackMsgCaption, "ReferenceProjectOpenedInfo", null);
-                return false;
-            }
-
             try
             {
+                // Captured before any save or reopen, because the later auto check-in of the previous
+                // revision depends on the state the object was opened in.
+                bool isProjectOrLibraryObjectReadOnly = projectOrLibraryObject.IsReadOnly;
+
+                // Read before revision so the previous server object still describes the original item
+                // and revision.
+                ITcGatewayObject previousTcGatewayObject = GetPreviousVersionObjectDetails(projectOrLibraryObject);
+
+                if (currenVersionedObjectType == VersionedObjectType.Project && m_CoreObjectUtil.IsPrimaryProjectOpenedAsReferenceProject(m_ViewWorkingContext))
+                {
+                    // reference project cant be revised
+                    DisplayFeedBackMessage(m_FeedbackMsgCaption, "ReferenceProjectOpenedInfo", null);
+                    return false;
+                }
+
                 IStarterFileInfo starterFileInfo = TcGatewayCommonUtils.GetStarterFileInfo(projectOrLibraryObject.Persistence.ProjectPath);
 
                 // Get Versioning NameObjectCollection

@@ -114,10 +114,12 @@ namespace Siemens.Automation.TcGateway.Ui
                 // the connected one.
                 if( TcGatewayBusinessLogic.IsTcServerUTF8Enabled() )
                 {
+                    IconTrayManager.RemoveIcon( "Siemens.Automation.TcGateway.StatusServerWarning" );
                     IconTrayManager.AddIcon( "Siemens.Automation.TcGateway.StatusServerConnected" );
                 }
                 else
                 {
+                    IconTrayManager.RemoveIcon( "Siemens.Automation.TcGateway.StatusServerConnected" );
                     IconTrayManager.AddIcon( "Siemens.Automation.TcGateway.StatusServerWarning" );
                 }
             }

@@ -69,6 +69,14 @@ namespace Siemens.Automation.TcGateway.Ui
             return base.DoAttach();
 
         }
+
+        protected override void DoDetach()
+        {
+            // Unsubscribes both handlers subscribed in DoAttach.
+            CoreContextHandler.Closing -= OnProjectLibraryClose;
+            CommandProcessor.Executing -= OnCommandExecution;
+            base.DoDetach();
+        }
         /// <summary>
         /// Event handler for current command execution
         /// </summary>

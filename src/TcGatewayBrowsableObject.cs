@@ -207,13 +207,12 @@ namespace Siemens.Automation.TcGateway.Ui
         public string DisplayName { get; set; }
 
         /// <summary>
-        /// Preset children are not passed to the copy, so a cloned grouping node with an empty Name
-        /// returns an empty collection.
+        /// Preset children are passed to the copy, so a cloned grouping node lists the same children.
         /// </summary>
         public object Clone()
         {
             ITcGatewayObject tcGatewayObject = m_TcGatewayObject.Clone() as ITcGatewayObject;
-            return new TcGatewayBrowsableObject(m_WorkingContext, tcGatewayObject, DisplayName, m_RevisionSearchParam);
+            return new TcGatewayBrowsableObject(m_WorkingContext, tcGatewayObject, Children, DisplayName, m_RevisionSearchParam);
         }
         #endregion
     }

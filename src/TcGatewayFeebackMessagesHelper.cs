@@ -47,11 +47,14 @@ namespace Siemens.Automation.TcGateway.Ui
                 {
                     feedbackService.DefaultContext.TitleMultiLanguageString = new MultiLanguageString(caption);
 
-                    // A plain user exception without the adapter interface logs nothing here yet
-                    // still returns true once a feedback service exists.
+                    // A plain user exception without the adapter interface logs its own message.
                     if (customException != null)
                     {
                         feedbackService.DefaultContext.Log(customException.CustomServiceId, customException.CustomMessageId, DisplayStrategy.Panel, innerExceptionParameters);
+                    }
+                    else
+                    {
+                        feedbackService.DefaultContext.Log(userException.ServiceId, userException.MessageId, DisplayStrategy.Panel, innerExceptionParameters);
                     }
                     if (commandProcessor != null)
                     {
@@ -130,9 +133,9 @@ namespace Siemens.Automation.TcGateway.Ui
             //Handle the inner exception case
             else
             {
-                // Assumes the inner exception is a UserException; another type yields a null and
-                // throws here.
-                var innerExceptionEnumerator = (userException.InnerException as UserException).MessageParameters.GetEnumerator();
+                // The details are the inner user exception's parameters, or the message of an
+                // inner exception of another type.
+                var innerExceptionEnumerator = ((userException.InnerException as UserException)?.MessageParameters ?? new object[] { userException.InnerException.Message }).GetEnumerator();
                 string messageParameters = string.Empty;
                 while (innerExceptionEnumerator.MoveNext())
                 {

@@ -92,8 +92,7 @@ namespace Siemens.Automation.TcGateway.Ui
                                           NameObjectCollection tcGatewayObjectProperties)
         {
             // Without keyed properties the constructor returns before InitializeComponent, so no
-            // child controls exist and every instance field stays null; any later call (Dispose
-            // included) will meet null controls.
+            // child controls exist and every instance field stays null; Dispose allows for that.
             if (tcGatewayObjectProperties == null || !tcGatewayObjectProperties.HasKeys)
                 return;
                 
@@ -282,7 +281,11 @@ namespace Siemens.Automation.TcGateway.Ui
         /// </summary>
         private void UnSubscribeFromRevisionControlEvents()
         {
-            btnAssign.Click -= OnAssignButtonClick;
+            // The button is missing when the constructor returned before InitializeComponent.
+            if (btnAssign != null)
+            {
+                btnAssign.Click -= OnAssignButtonClick;
+            }
         }
 
         #endregion Unsubscribe Event Handlers

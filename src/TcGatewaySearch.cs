@@ -520,7 +520,13 @@ namespace Siemens.Automation.TcGateway.Ui
             this.m_SearchParams.TiaName = this.m_TiaNameTextBox.Text.TrimEnd();
             this.m_SearchParams.Type = this.m_ObjectType;
             this.m_SearchParams.TeamcenterTypes = new List<string>();
-            this.m_SearchParams.TeamcenterTypes.AddRange(this.GetTeamCenterTypeAndSubTypes(this.m_ObjectType).Keys);
+            // A failed type lookup is returned as the search's result, so its error is shown.
+            Dictionary<string, string> teamcenterTypeAndSubTypes = this.GetTeamCenterTypeAndSubTypes(this.m_ObjectType, out CommandResult typeLookupResult);
+            if (typeLookupResult.ReturnCode == CommandReturnCodes.Error)
+            {
+                return typeLookupResult;
+            }
+            this.m_SearchParams.TeamcenterTypes.AddRange(teamcenterTypeAndSubTypes.Keys);
             this.m_SearchParams.RevisionId = this.m_RevisionTextBox.Text.TrimEnd();
             Siemens.Automation.Basics.NameObjectCollection parameterSetCollection = new Siemens.Automation.Basics.NameObjectCollection();
             parameterSetCollection.Add("SearchParams", this.m_SearchParams);
@@ -529,14 +535,14 @@ namespace Siemens.Automation.TcGateway.Ui
                                               null, parameterSetCollection, true);
         }
 
-        private Dictionary<string, string> GetTeamCenterTypeAndSubTypes(VersionedObjectType curreVersionedObjectType)
+        private Dictionary<string, string> GetTeamCenterTypeAndSubTypes(VersionedObjectType curreVersionedObjectType, out CommandResult commandResult)
         {
             // get the teamcenter types
             Siemens.Automation.Basics.NameObjectCollection parameterSetCollection =
                 new Siemens.Automation.Basics.NameObjectCollection();
             parameterSetCollection.Add("Type", curreVersionedObjectType);
 
-            CommandResult commandResult = m_TcGatewayCommonUtils.CreateAndExecuteCommand(this.m_CommandProcessor,
+            commandResult = m_TcGatewayCommonUtils.CreateAndExecuteCommand(this.m_CommandProcessor,
                                 "TcGateway.Bl.GetTypeAndSubTypes",
                                 null, parameterSetCollection, true);
 
@@ -1061,6 +1067,7 @@ namespace Siemens.Automation.TcGateway.Ui
                         {
                             if (!this.CloseOpnenedProject(projectOrLibraryObject))
                             {
+                                this.RollbackIfCheckoutHappened(tcGatewayObject);
                                 return false;
                             }
                         }
@@ -1173,6 +1180,7 @@ namespace Siemens.Automation.TcGateway.Ui
                     {
                         if (!this.CloseOpnenedProject(projectOrLibraryObject))
                         {
+                            this.RollbackIfCheckoutHappened(tcGatewayObject);
                             return false;
                         }
                     }
@@ -1197,7 +1205,8 @@ namespace Siemens.Automation.TcGateway.Ui
             }
 
                 // No cached copy exists yet. The item and revision folder is created here. A
-                // permission or IO failure ends the open and undoes the checkout.
+                // permission or IO failure ends the open and undoes the checkout, but not for a
+                // linked library.
                 if (!Directory.Exists(itemLocalPath))
                 {
                     try
@@ -1213,7 +1222,10 @@ namespace Siemens.Automation.TcGateway.Ui
                                                                              openOperationProgressCaption,
                                                                              "FolderUseError",
                                                                              new MessageCellParameters(null, itemLocalPath));
-                        this.RollbackIfCheckoutHappened(tcGatewayObject);
+                        if (!isOpeningLinkLibrary)
+                        {
+                            this.RollbackIfCheckoutHappened(tcGatewayObject);
+                        }
                         return false;
                     }
                     catch (IOException)
@@ -1225,7 +1237,10 @@ namespace Siemens.Automation.TcGateway.Ui
                                                                              openOperationProgressCaption,
                                                                              "FolderUseError",
                                                                              new MessageCellParameters(null, itemLocalPath));
-                        this.RollbackIfCheckoutHappened(tcGatewayObject);
+                        if (!isOpeningLinkLibrary)
+                        {
+                            this.RollbackIfCheckoutHappened(tcGatewayObject);
+                        }
                         return false;
                     }
                 }
@@ -1235,6 +1250,10 @@ namespace Siemens.Automation.TcGateway.Ui
 
             if (string.IsNullOrEmpty(latestDatasetVersionId))
             {
+                if (!isOpeningLinkLibrary)
+                {
+                    this.RollbackIfCheckoutHappened(tcGatewayObject);
+                }
                 return false;
             }
 
@@ -1248,8 +1267,7 @@ namespace Siemens.Automation.TcGateway.Ui
             }
 
             var programPath2 = Path.Combine(itemLocalPath, tcGatewayObject.Name);
-            OpenObjectFromObjectPath(programPath2, isReadMode, tcGatewayObject,isOpeningLinkLibrary);
-            return true;
+            return OpenObjectFromObjectPath(programPath2, isReadMode, tcGatewayObject,isOpeningLinkLibrary);
         }
 
         /// <summary>
@@ -1589,6 +1607,11 @@ namespace Siemens.Automation.TcGateway.Ui
                                                                      openOperationProgressCaption,
                                                                      "InvalidTcGatewayCachePath",
                                                                      new MessageCellParameters(null, objectPath));
+                storageSettingManager.RestoreStorageSettingsPath(tcGatewayObject.Type);
+                if (!isOpeningLinkLibrary)
+                {
+                    this.RollbackIfCheckoutHappened(tcGatewayObject);
+                }
                 return false;
                     }
             var tcObject = this.m_OpenCloseManager.Open(starterFile.StarterFilePath, isReadMode, tcGatewayObject.Type,
@@ -1837,7 +1860,8 @@ namespace Siemens.Automation.TcGateway.Ui
                 ITcGatewayObjectProperties datasetProperties = null;
                 ITcGatewayObjectProperties revisionProps = null;
                 // Both a dataset entry and a revision entry are needed to build the side-by-side
-                // rows. When either is missing, the grid is updated with the previous factory.
+                // rows. When either is missing, the grid is updated with an empty properties view.
+                this.ShowPropertiesGridWIthEmptyBrowsables(RevisionPropertiesGridView);
                 if (properties != null && properties.Count > 0)
                 {
                     foreach (var property in properties)

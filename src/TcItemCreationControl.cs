@@ -394,6 +394,7 @@ namespace Siemens.Automation.TcGateway.Ui
 			m_CustomPropertiesGridPanel.Controls.Clear();
 			m_CustomPropertiesGridPanel.Controls.Add(m_CustomPropertyGridControl.CreateGridUserControl(m_AdditionalProperties, m_WorkingContext, true, TcGatewayCommonUtils, false));
 
+			m_CustomPropertyGridControl.AllRequiredCustomPropertiesValued -= OnAllRequiredCustomPropertiesValued;
 			m_CustomPropertyGridControl.AllRequiredCustomPropertiesValued += OnAllRequiredCustomPropertiesValued;
 		}
 		private void OnAllRequiredCustomPropertiesValued(object sender, EventArgs eventArgs)

@@ -52,7 +52,7 @@ namespace Siemens.Automation.TcGateway.Ui
             }
             if (serviceType == typeof(IDialogFrame))
             {
-                return m_LocalSelectionProvider;
+                return base.ViewFrame.ParentFrame as IDialogFrame;
             }
             // The mediator is built once per view and reused for every later command-target
             // request.

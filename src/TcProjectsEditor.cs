@@ -232,6 +232,11 @@ namespace Siemens.Automation.TcGateway.Ui
         /// </summary>
         private void UpdateSelectedProjectsList()
         {
+            // Without a payload there is no selection to update.
+            if (m_SelectedProjects == null)
+            {
+                return;
+            }
             // Only rows clicked an odd number of times are visited; unchanged rows keep their
             // earlier state.
             foreach (int selectedItemIndex in m_SelectedItemsIndicesList)

@@ -178,8 +178,8 @@ namespace Siemens.Automation.TcGateway.Ui
             //close upgraded library
             new CloseGlobalLibraryCommandData(upgradedLibrary).Execute(this.CommandProcessor);
 
-            // The folder the library was opened from is deleted here, and its path is used again
-            // below for the version info update.
+            // The folder the library was opened from is deleted here; the version info update
+            // below uses the reopened copy's folder.
             this.CleanUpDirectory(currentLibraryDirectoryPath, tempLibraryPath);
 
             // Reopens with the same command data, now resolving to the newly saved copy.
@@ -188,7 +188,7 @@ namespace Siemens.Automation.TcGateway.Ui
             {
                 return result;
             }
-            this.UpdateVersionInfoFileModifiedAsTrue(currentLibraryDirectoryPath);
+            this.UpdateVersionInfoFileModifiedAsTrue(new FileInfo(((IGlobalLibrary)result.ReturnValue).LibraryFullPath).Directory.FullName);
             return result;
         }
 

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Siemens.Automation.FrameApplication;
 using Siemens.Automation.ProjectManager;
 using Siemens.Automation.UI.Controls.Grid;
@@ -71,6 +74,52 @@ namespace TcGateway.Tests
                 Assert.Equal(1, revisions);
                 Assert.True(openEnabled);
                 Assert.Equal(1, missed);
+            }
+        }
+
+        [Fact]
+        public void ASearchAfterTheConnectionIsLostShowsTheError()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                fixture.Run("TcGateway.Menu.SearchAndOpenProject", null, dialog =>
+                {
+                    fixture.Host.Execute("TcGateway.Menu.Disconnect");
+                    Search(dialog, "m_TiaNameTextBox", "Pl*");
+                    dialog.Press("Cancel");
+                });
+
+                Assert.Contains("AdapterError", fixture.MessageIds);
+            }
+        }
+
+        [Fact]
+        public void AFetchedCopyThatCannotBeOpenedGivesBackItsCheckOutAndOpensNoLinkedLibrary()
+        {
+            using (var fixture = new HostFixture())
+            {
+                Behind.Connect(fixture, "anna");
+                string itemId = CheckedInItem(fixture, "Plant");
+                string libraryId = CheckedInItem(fixture, "Parts", true);
+                string cache = fixture.Host.Settings.GetValue<string>("_PREDEFINED/PATH/DEFAULT_PROJECT_DIRECTORY");
+                Directory.Delete(Path.Combine(cache, "TC", itemId), true);
+                string store = Path.Combine(fixture.DataFolder, "Repository", "local");
+                foreach (string dataset in Directory.GetFiles(Path.Combine(store, "datasets", itemId), "*.zip", SearchOption.AllDirectories))
+                {
+                    File.Delete(dataset);
+                    using (ZipArchive zip = ZipFile.Open(dataset, ZipArchiveMode.Create)) zip.CreateEntry("notes.txt");
+                }
+                XDocument storeXml = XDocument.Load(Path.Combine(store, "store.xml"));
+                storeXml.Root.Element("Item").Element("Revision").Add(new XElement("Link", new XAttribute("ItemId", libraryId), new XAttribute("RevisionId", "A")));
+                storeXml.Save(Path.Combine(store, "store.xml"));
+
+                SearchAndOpen(fixture, "TcGateway.Menu.SearchAndOpenProject", "Plant", true);
+
+                Assert.Contains("InvalidTcGatewayCachePath", fixture.MessageIds);
+                XElement revision = XDocument.Load(Path.Combine(store, "store.xml")).Root.Element("Item").Element("Revision");
+                Assert.Null(revision.Attribute("CheckedOutBy"));
+                Assert.DoesNotContain(fixture.Host.Projects.OpenObjects, p => p.IsLibrary);
             }
         }
 
