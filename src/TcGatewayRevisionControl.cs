@@ -352,7 +352,7 @@ namespace Siemens.Automation.TcGateway.Ui
             tabControl2.SelectedIndex = 0;
             tabControl2.TabIndex = 0;
             tabControl2.Size = new System.Drawing.Size(633, 389);
-            tabControl2.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+            tabControl2.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             // 
             // generalTab
             // 
@@ -368,7 +368,7 @@ namespace Siemens.Automation.TcGateway.Ui
             generalTab.Controls.Add(btnAssign);
             generalTab.Name = "tabPage1";
             generalTab.Size = new System.Drawing.Size(633, 387);
-            generalTab.Dock = (System.Windows.Forms.DockStyle)(System.Windows.Forms.DockStyle.Fill);
+            generalTab.Dock = System.Windows.Forms.DockStyle.Fill;
             generalTab.Text = TcGatewayUiResources.TcItemTab_General;
             generalTab.Name = "generalTab";
             // 
@@ -379,18 +379,18 @@ namespace Siemens.Automation.TcGateway.Ui
             lblCaption.Text = TcGatewayUiResources.TcItemRevisionDetailsControl_Heading;
             lblCaption.SchemaType = Siemens.Automation.UI.Controls.SchemaType.None;
             lblCaption.Size = new System.Drawing.Size(350, 18);
-            lblCaption.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblCaption.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblCaption.Font = new Font(lblCaption.Font, FontStyle.Bold);
             // 
             // lblName
             // 
-            lblName.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(2);
+            lblName.LabelLines = Siemens.Automation.UI.Controls.LabelLine.Two;
             lblName.Location = new System.Drawing.Point(0, 28);
             lblName.Name = "lblName";
             lblName.Text = TcGatewayUiResources.TcItemDetailControlItemName;
-            lblName.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(0);
+            lblName.SchemaType = Siemens.Automation.UI.Controls.SchemaType.NoSchema;
             lblName.Size = new System.Drawing.Size(180, 18);
-            lblName.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblName.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblName.TextAlign = ContentAlignment.TopRight;
             // 
             // nameTextBox
@@ -400,17 +400,17 @@ namespace Siemens.Automation.TcGateway.Ui
             nameTextBox.Name = "textBoxName";
             nameTextBox.ReadOnly = true;
             nameTextBox.Size = new System.Drawing.Size(435, 18);
-            nameTextBox.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            nameTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             // 
             // lblItemIDRevisionID
             // 
-            lblItemIDRevisionID.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(2);
+            lblItemIDRevisionID.LabelLines = Siemens.Automation.UI.Controls.LabelLine.Two;
             lblItemIDRevisionID.Location = new System.Drawing.Point(0, 52);
             lblItemIDRevisionID.Name = "lblItemIDRevisionID";
             lblItemIDRevisionID.Text = TcGatewayUiResources.TcItemDetailControlItemRevisionId;
-            lblItemIDRevisionID.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(0);
+            lblItemIDRevisionID.SchemaType = Siemens.Automation.UI.Controls.SchemaType.NoSchema;
             lblItemIDRevisionID.Size = new System.Drawing.Size(180, 18);
-            lblItemIDRevisionID.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblItemIDRevisionID.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblItemIDRevisionID.TextAlign = ContentAlignment.TopRight;
             // 
             // txtboxItemID
@@ -420,20 +420,20 @@ namespace Siemens.Automation.TcGateway.Ui
             txtboxItemID.Name = "txtboxItemID";
             txtboxItemID.ReadOnly = true;
             txtboxItemID.Size = new System.Drawing.Size(186, 18);
-            txtboxItemID.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            txtboxItemID.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             // 
             // lblSlash
             // 
-            lblSlash.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(2);
+            lblSlash.LabelLines = Siemens.Automation.UI.Controls.LabelLine.Two;
             lblSlash.Location = new System.Drawing.Point(369, 52);
             lblSlash.Name = "lblSlash";
-            lblSlash.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(0);
+            lblSlash.SchemaType = Siemens.Automation.UI.Controls.SchemaType.NoSchema;
             lblSlash.Size = new System.Drawing.Size(8, 18);
-            lblSlash.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblSlash.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblSlash.Text = "/";
             lblSlash.TextAlign = ContentAlignment.MiddleCenter;
             lblSlash.Font = new Font(lblSlash.Font, FontStyle.Bold);
-            lblSlash.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Right);
+            lblSlash.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             // 
             // textBoxRevID
             // 
@@ -443,7 +443,7 @@ namespace Siemens.Automation.TcGateway.Ui
             textBoxRevID.MaxLength = 32;
             textBoxRevID.ShouldValidateValue = true;
             textBoxRevID.Size = new System.Drawing.Size(143, 18);
-            textBoxRevID.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Right);
+            textBoxRevID.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             // 
             // btnAssign
             // 
@@ -451,7 +451,7 @@ namespace Siemens.Automation.TcGateway.Ui
             btnAssign.Size = new System.Drawing.Size(93, 18);
             btnAssign.Location = new System.Drawing.Point(523, 52);
             btnAssign.AccessibleName = TcGatewayUiResources.AssignButtonLabel;
-            btnAssign.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Right);
+            btnAssign.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             btnAssign.Click += OnAssignButtonClick;
             // 
             // lblComment
@@ -459,15 +459,15 @@ namespace Siemens.Automation.TcGateway.Ui
             lblComment.Location = new System.Drawing.Point(0, 76);
             lblComment.Name = "label2";
             lblComment.Text = TcGatewayUiResources.TcItemDetailControlComments;
-            lblComment.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(0);
+            lblComment.SchemaType = Siemens.Automation.UI.Controls.SchemaType.NoSchema;
             lblComment.Size = new System.Drawing.Size(180, 18);
-            lblComment.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblComment.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblComment.TextAlign = ContentAlignment.TopRight;
             // 
             // textBoxComments
             // 
             textBoxComments.AccessibleName = "RevisonComments";
-            textBoxComments.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+            textBoxComments.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             textBoxComments.Location = new System.Drawing.Point(182, 76);
             textBoxComments.Name = "textBoxComments";
             textBoxComments.MaxLength = 240;
@@ -487,12 +487,12 @@ namespace Siemens.Automation.TcGateway.Ui
             // 
             // lblHeadingForCustomPropertiesTab
             // 
-            lblHeadingCustomPropertiesTab.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(2);
+            lblHeadingCustomPropertiesTab.LabelLines = Siemens.Automation.UI.Controls.LabelLine.Two;
             lblHeadingCustomPropertiesTab.Location = new System.Drawing.Point(7, 7);
             lblHeadingCustomPropertiesTab.Name = "lblHeadingForCustomPropertiesTab";
-            lblHeadingCustomPropertiesTab.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(0);
+            lblHeadingCustomPropertiesTab.SchemaType = Siemens.Automation.UI.Controls.SchemaType.NoSchema;
             lblHeadingCustomPropertiesTab.Size = new System.Drawing.Size(525, 18);
-            lblHeadingCustomPropertiesTab.Style = (Siemens.Automation.UI.Controls.LabelStyle)(0);
+            lblHeadingCustomPropertiesTab.Style = Siemens.Automation.UI.Controls.LabelStyle.DefaultStyle;
             lblHeadingCustomPropertiesTab.TextAlign = ContentAlignment.TopLeft;
             lblHeadingCustomPropertiesTab.Font = new Font(lblHeadingCustomPropertiesTab.Font, FontStyle.Bold);
             // 
@@ -502,12 +502,12 @@ namespace Siemens.Automation.TcGateway.Ui
             m_AdditionalPropertiesGridPanel.Name = "m_CustomPropertiesGridPanel";
             m_AdditionalPropertiesGridPanel.Size = new System.Drawing.Size(605, 350);
             m_AdditionalPropertiesGridPanel.TabIndex = 0;
-            m_AdditionalPropertiesGridPanel.Anchor = (System.Windows.Forms.AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+            m_AdditionalPropertiesGridPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             // 
             // TcGatewayRevisionControl
             // 
             AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
-            AutoScaleMode = (System.Windows.Forms.AutoScaleMode)(AutoScaleMode.Font);
+            AutoScaleMode = AutoScaleMode.Font;
             Controls.Add(tabControl2);
             Name = "TcGatewayRevisionControl";
             Size = new System.Drawing.Size(630, 390);
