@@ -384,8 +384,7 @@ namespace Siemens.Automation.TcGateway.Ui
         {
             NameObjectCollection cmdExecutionParam = new NameObjectCollection(1) { { "TcGatewayObject", tcGatewayObject } };
             ICoreObject[] executionContext = new ICoreObject[] { projectOrLibraryObject };
-            CommandResult cmdExecutionResult = default(CommandResult);
-            cmdExecutionResult = TcGatewayCommonUtils.CreateAndExecuteCommand(this.m_CommandProcessor, "TcGateway.BL.CreateItem", executionContext, cmdExecutionParam);
+            CommandResult cmdExecutionResult = TcGatewayCommonUtils.CreateAndExecuteCommand(this.m_CommandProcessor, "TcGateway.BL.CreateItem", executionContext, cmdExecutionParam);
 
             // Cancel and Error both roll back. Only Error shows the server's exception, since a
             // cancel is the user's choice.

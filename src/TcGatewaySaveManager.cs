@@ -62,11 +62,11 @@ namespace Siemens.Automation.TcGateway.Ui
 			{
 				{
 					"Path",
-					(object)newRevisionFolderPath
+					newRevisionFolderPath
 				},
 				{
 					"Silent",
-					(object)true
+					true
 				}
 			};
 			CommandResult commandResult = TcGatewayCommonUtils.CreateAndExecuteCommand(cmdProcessor, "Common.SaveProjectAs", new ICoreObject[1]

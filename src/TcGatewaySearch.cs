@@ -1199,8 +1199,7 @@ namespace Siemens.Automation.TcGateway.Ui
                         return false;
                     }
 
-                    var programPath1 = Path.Combine(itemLocalPath, tcGatewayObject.Name);
-                    return this.OpenObjectFromObjectPath(programPath1, isReadMode, tcGatewayObject, isOpeningLinkLibrary);
+                    return this.OpenObjectFromObjectPath(Path.Combine(itemLocalPath, tcGatewayObject.Name), isReadMode, tcGatewayObject, isOpeningLinkLibrary);
                 }
             }
 
@@ -1266,8 +1265,7 @@ namespace Siemens.Automation.TcGateway.Ui
                 return false;
             }
 
-            var programPath2 = Path.Combine(itemLocalPath, tcGatewayObject.Name);
-            return OpenObjectFromObjectPath(programPath2, isReadMode, tcGatewayObject,isOpeningLinkLibrary);
+            return OpenObjectFromObjectPath(Path.Combine(itemLocalPath, tcGatewayObject.Name), isReadMode, tcGatewayObject,isOpeningLinkLibrary);
         }
 
         /// <summary>

@@ -19,14 +19,10 @@ namespace Siemens.Automation.TcGateway.Ui
             // Keys must match the names TcCreationViewPropertyValidator checks, or validation
             // falls through to always true.
             m_Properties = new Dictionary<string, IPropertyAdapter>();
-            TcCreationViewPropertyValidator item = new TcCreationViewPropertyValidator("Name", "", this);
-            m_Properties.Add("Name", item);
-            TcCreationViewPropertyValidator item2 = new TcCreationViewPropertyValidator("ItemId", "", this);
-            m_Properties.Add("ItemId", item2);
-            TcCreationViewPropertyValidator item3 = new TcCreationViewPropertyValidator("RevisionId", "", this);
-            m_Properties.Add("RevisionId", item3);
-            TcCreationViewPropertyValidator item4 = new TcCreationViewPropertyValidator("FullPath", "", this);
-            m_Properties.Add("FullPath", item4);
+            m_Properties.Add("Name", new TcCreationViewPropertyValidator("Name", "", this));
+            m_Properties.Add("ItemId", new TcCreationViewPropertyValidator("ItemId", "", this));
+            m_Properties.Add("RevisionId", new TcCreationViewPropertyValidator("RevisionId", "", this));
+            m_Properties.Add("FullPath", new TcCreationViewPropertyValidator("FullPath", "", this));
         }
         #endregion Constructor
         #region IList<string> Related
